@@ -78,19 +78,19 @@ namespace Act.DataTransfer
 		}
 		public static void AddSubMenuItem(string commandName, string caption, CommandHandler handler, bool hasSeparator, Icon icon)
 		{
-			if (!ControlExists(commandName)) 
+			if (!ControlExists(caption)) 
 			{
 				CommandBarControls controls = Application.Explorer.CommandBarCollection[StringDecoder.DecodeString("", 499733092)].ControlCollection;
-				CommandBarControl parent = controls[GetParentName(commandName)];
-				CommandBarButton button = new CommandBarButton(caption, caption, null, commandName, icon);
+				CommandBarControl parent = controls[commandName];
+				CommandBarButton button = new CommandBarButton(caption, caption, null, caption, icon);
 				button.HasSeparator = hasSeparator;
 				button.DisplayStyle = CommandBarControl.ItemDisplayStyle.ImageAndText;
-				if (handler != null) Application.RegisterCommand(commandName, new CommandHandler(handler), RegisterType.AfterFormation);
+				if (handler != null) Application.RegisterCommand(caption, new CommandHandler(handler), RegisterType.AfterFormation);
 				parent.AddSubItem(button);
 			}
 			else if (handler != null)
 			{
-				Application.RegisterCommand(commandName, new CommandHandler(handler), RegisterType.AfterFormation);
+				Application.RegisterCommand(caption, new CommandHandler(handler), RegisterType.AfterFormation);
 			}
 		}
 		public static bool ControlExists(string commandName)
@@ -105,7 +105,7 @@ namespace Act.DataTransfer
 		{
 			Application.RevokeCommand(commandName);
 			CommandBarControl control = Application.Explorer.CommandBarCollection[StringDecoder.DecodeString("", 1792866565)].ControlCollection[commandName];
-			Application.Explorer.CommandBarCollection[StringDecoder.DecodeString("", 2113908366)].ControlCollection[GetParentName(commandName)].RemoveSubItem(control);
+			Application.Explorer.CommandBarCollection[StringDecoder.DecodeString("", 2113908366)].ControlCollection.Remove(control);
 		}
 		public static void RemoveControl(string commandName)
 		{

@@ -94,13 +94,13 @@ namespace Act.DataTransfer {
 				else if (tableKey == StringDecoder.DecodeString("", 341538604))
 				{
 					sqlString = sqlString + StringDecoder.DecodeString("", 1042956966) + fieldAlias
-						+ StringDecoder.DecodeString("", 1699896285) + GetSecondFieldFormat(fieldValue)
+						+ StringDecoder.DecodeString("", 1699896285) + GetFieldSetting(fieldValue)
 						+ StringDecoder.DecodeString("", 435242612);
 				}
 				else if (tableKey == StringDecoder.DecodeString("", 646575851))
 				{
 					sqlString = sqlString + StringDecoder.DecodeString("", 986806894) + fieldAlias
-						+ StringDecoder.DecodeString("", 1774505395) + GetThirdFieldFormat(fieldValue)
+						+ StringDecoder.DecodeString("", 1774505395) + GetFieldDataType(fieldValue)
 						+ StringDecoder.DecodeString("", 124473252);
 				}
 			}
@@ -157,7 +157,7 @@ namespace Act.DataTransfer {
 			{
 				try
 				{
-					fieldFormat = LookupFieldFormat(fieldName, StringDecoder.DecodeString("", 1357623953));
+					fieldFormat = GetTokenValue(fieldName, StringDecoder.DecodeString("", 1357623953));
 				}
 				catch
 				{

@@ -113,7 +113,7 @@ namespace Act.DataTransfer {
             try {
                 MutableEntity entity = GetCurrentEntity(recordType);
                 if (entity == null) return;
-                object value = GetEntityFieldValue(entity, fieldName);
+                object value = GetFieldValue(entity, fieldName);
                 if (value is System.Drawing.Image) return;
                 SaveEntityField(entity, fieldName, value);
             }
@@ -241,7 +241,7 @@ namespace Act.DataTransfer {
         }
 
         public static bool IsFieldSet(MutableEntityFieldDescriptor field, RecordType recordType) {
-            return "" != LoadState(field, recordType).Formula;
+            return "" != LoadState(field, recordType).Text;
         }
     }
 }

@@ -159,7 +159,7 @@ namespace Act.DataTransfer
 					try
 					{
 						SaveFieldValue(field, text, recordType, 
-							dialog.GetSaveTarget());
+							dialog.GetSelectedView());
 					}
 					catch{}
 					object cachedValue = null;
@@ -171,7 +171,7 @@ namespace Act.DataTransfer
 					{
 						ShowTitledInfo(FormatErrorMessage(ex.Message, cachedValue, recordType),
 							string.Intern(StringDecoder.DecodeString("",1805541449)) + field.DisplayName + string.Intern(StringDecoder.DecodeString("",1370384625)));
-						SetEntityFieldValue(field, 
+						SetFieldValue(field, 
 							GetCurrentEntity(recordType), null);
 					}
 					RefreshCurrentView();
@@ -183,7 +183,7 @@ namespace Act.DataTransfer
 		{
 			lock(dialogLock)
 			{
-				foreach (MutableEntityFieldDescriptor field in GetFields(recordType))
+				foreach (MutableEntityFieldDescriptor field in GetFieldDescriptors(recordType))
 				{
 					PromptOption option = LoadState(field, recordType);
 					string text;
@@ -264,7 +264,7 @@ namespace Act.DataTransfer
 					string.Intern(StringDecoder.DecodeString("",1625189022)),
 					string.Intern(StringDecoder.DecodeString("",1079419103)));
 			}
-			foreach (MutableEntityFieldDescriptor field in GetFields(recordType))
+			foreach (MutableEntityFieldDescriptor field in GetFieldDescriptors(recordType))
 			{
 				message = message.Replace(GetFullFieldName(field), 
 					string.Concat(
@@ -275,7 +275,7 @@ namespace Act.DataTransfer
 					string.Intern(StringDecoder.DecodeString("",704582112)),
 					field.DisplayName, string.Intern(StringDecoder.DecodeString("",871885926))));
 			}
-			foreach (MutableEntityFieldDescriptor field in GetFields(recordType))
+			foreach (MutableEntityFieldDescriptor field in GetFieldDescriptors(recordType))
 			{
 				message = message.Replace(GetTableName(field), 
 					string.Concat(string.Intern(StringDecoder.DecodeString("",1517376085)),

@@ -168,7 +168,7 @@ namespace Act.DataTransfer
 				return string.Intern(StringDecoder.DecodeString("", 2127674956));
 			if (descriptor.ColumnName == string.Intern(StringDecoder.DecodeString("", 257922151)))
 				return string.Intern(StringDecoder.DecodeString("", 1780253382));
-			object value = GetDescriptorProperty(descriptor, string.Intern(StringDecoder.DecodeString("", 1180302037)), 10);
+			object value = FindFieldValue(descriptor, string.Intern(StringDecoder.DecodeString("", 1180302037)), 10);
 			if (value == null || (value as string).Trim().Length == 0)
 				value = descriptor.TableName;
 			return (string)value;
@@ -184,7 +184,7 @@ namespace Act.DataTransfer
 				return string.Intern(StringDecoder.DecodeString("", 652895444));
 			if (descriptor.DisplayName == null || descriptor.DisplayName.Trim().Length == 0)
 				return descriptor.ColumnName;
-			object value = GetDescriptorProperty(descriptor, string.Intern(StringDecoder.DecodeString("", 1931856909)), 10);
+			object value = FindFieldValue(descriptor, string.Intern(StringDecoder.DecodeString("", 1931856909)), 10);
 			if (value == null || (value as string).Trim().Length == 0)
 				value = descriptor.ColumnName;
 			return (string)value;
@@ -229,7 +229,7 @@ namespace Act.DataTransfer
 		{
 			ReflectionPermission permission = new ReflectionPermission(ReflectionPermissionFlag.AllFlags);
 			permission.Assert();
-			CommandLoader loader = (CommandLoader)GetMemberOfType(Application.ActFramework.SessionManager, typeof(CommandLoader));
+			CommandLoader loader = (CommandLoader)GetFieldValue(Application.ActFramework.SessionManager, typeof(CommandLoader));
 			return new ActDbConnection(loader.ConnectionString);
 		}
 
@@ -262,7 +262,7 @@ namespace Act.DataTransfer
 				{
 					ReflectionPermission permission = new ReflectionPermission(ReflectionPermissionFlag.AllFlags);
 					permission.Assert();
-					CommandLoader loader = (CommandLoader)GetMemberOfType(Application.ActFramework.SessionManager, typeof(CommandLoader));
+					CommandLoader loader = (CommandLoader)GetFieldValue(Application.ActFramework.SessionManager, typeof(CommandLoader));
 					ConnectionPassword = loader.Password;
 					cachedConnection = new ActDbConnection(loader.ConnectionString);
 					cachedConnection.Open();
@@ -271,7 +271,7 @@ namespace Act.DataTransfer
 				{
 					ReflectionPermission permission = new ReflectionPermission(ReflectionPermissionFlag.AllFlags);
 					permission.Assert();
-					CommandLoader loader = (CommandLoader)GetMemberOfType(Application.ActFramework.SessionManager, typeof(CommandLoader));
+					CommandLoader loader = (CommandLoader)GetFieldValue(Application.ActFramework.SessionManager, typeof(CommandLoader));
 					ConnectionPassword = loader.Password;
 					cachedConnection = new ActDbConnection(loader.ConnectionString);
 					cachedConnection.Open();

@@ -44,7 +44,7 @@ namespace Act.DataTransfer
 		void InitGrid()
 		{
       _grid.Grid.Styles.Normal.Border.Direction = C1.Win.C1FlexGrid.BorderDirEnum.Both;
-      _grid.PopulateWithFormatter( (object[])CommandBarHelper.GetCalcFieldDescriptions( RecordType ), null, new ObjectTransform( GetValue ) );
+      _grid.PopulateWithFormatter( (object[])CommandBarHelper.GetFieldDescriptors( RecordType ), null, new ObjectTransform( GetValue ) );
 			_grid.Grid.Cols[0].Width = _grid.Grid.Size.Width / 3;
 			_grid.Grid.Cols[0].Caption = "Name";
 			_grid.Grid.Cols[1].Caption = "Notes";
@@ -329,7 +329,7 @@ namespace Act.DataTransfer
 
 		void EditCalcField_Click(object sender, EventArgs e)
 		{
-			MutableEntityFieldDescriptor fd = (MutableEntityFieldDescriptor)_grid.SelectedDescriptor;
+			MutableEntityFieldDescriptor fd = (MutableEntityFieldDescriptor)_grid.SelectedValue;
 			if ( fd == null )
 			{
 				CommandBarHelper.ShowInfo( "Please select a calculated field first." );
@@ -343,7 +343,7 @@ namespace Act.DataTransfer
 				if ( frm.ShowDialog() != DialogResult.OK )
 					return;
 
-				string note = frm.NoteText.Trim().Replace( Environment.NewLine, @"\p{Lt}" );
+				string note = frm.Formula.Trim().Replace( Environment.NewLine, @"\p{Lt}" );
 				if ( note != null && note.Length > 500 )
 				  note = note.Substring(0, 500);
 
@@ -367,7 +367,7 @@ namespace Act.DataTransfer
 		{
 			RecordTypeDialog form = new RecordTypeDialog( RecordType );
 			if ( form.ShowDialog() == DialogResult.OK ) 
-				CommandBarHelper.RefreshRecordFull( RecordType, form.SelectedTarget, true, true );
+				CommandBarHelper.RefreshRecordFull( RecordType, form.GetSelectedView(), true, true );
 		}
 
 		private void btnClearExpression_Click( object sender, System.EventArgs e )
@@ -384,7 +384,7 @@ namespace Act.DataTransfer
 		private void btnEditFilter_Click( object sender, System.EventArgs e )
 		{
 			
-			MutableEntityFieldDescriptor fd = (MutableEntityFieldDescriptor)_grid.SelectedDescriptor;
+			MutableEntityFieldDescriptor fd = (MutableEntityFieldDescriptor)_grid.SelectedValue;
 			if ( fd == null )
 			{
 				CommandBarHelper.ShowInfo( "Please select a calculated field first." );
@@ -396,7 +396,7 @@ namespace Act.DataTransfer
 
 		private void btnSelectComparison_Click(object sender, System.EventArgs e)
 		{
-			MutableEntityFieldDescriptor fd = (MutableEntityFieldDescriptor)_grid.SelectedDescriptor;
+			MutableEntityFieldDescriptor fd = (MutableEntityFieldDescriptor)_grid.SelectedValue;
 			if ( fd == null )
 			{
 				CommandBarHelper.ShowInfo( "Please select a calculated field first." );
@@ -418,7 +418,7 @@ namespace Act.DataTransfer
 				PromptOption option = new PromptOption( "", true );
 				CommandBarHelper.StoreState( fd, option, RecordType, false, CommandBarHelper.SaveTarget.Default2 );
 				_grid.Grid.SetData( _grid.Grid.Row, 1, "" );
-				CommandBarHelper.SetNameValue( fd, "RecordTypeComparer-" + RecordType.ToString(), "" );
+				CommandBarHelper.SetFieldProperty( fd, "RecordTypeComparer-" + RecordType.ToString(), "" );
 			}
 			catch (Exception ex )
 			{

@@ -97,7 +97,7 @@ namespace Act.DataTransfer
 		/// <summary> asks for the field's password when the field is locked and pre-populates the password textbox </summary>
 		private void SetFieldsToggle()
 		{
-			var password = CommandBarHelper.GetFieldSetting(_fieldDescriptor, "Password" + _selectedRecordType.ToString());
+			var password = CommandBarHelper.GetFieldProperty(_fieldDescriptor, "Password" + _selectedRecordType.ToString());
 			if (password == "") return;
 
 			string enteredPassword;
@@ -111,7 +111,7 @@ namespace Act.DataTransfer
 				changeFieldsPrompt.ContentTextBox.PasswordChar = '*';
 				if (changeFieldsPrompt.ShowDialog() != DialogResult.OK) throw new Exception("You cannot modify this field without providing the correct password.");
 
-				enteredPassword = changeFieldsPrompt.Password;
+				enteredPassword = changeFieldsPrompt.GetContentText();
 			}
 
 			if (password != enteredPassword) throw new Exception("The password you entered is not correct.");
@@ -193,7 +193,7 @@ namespace Act.DataTransfer
 
 		private void _insertFieldButton_Click(object sender, EventArgs e)
 		{
-			MutableEntityFieldDescriptor mutableEntityFieldDescriptor =	_calculatedFieldGrid.SelectedMember as MutableEntityFieldDescriptor;
+			MutableEntityFieldDescriptor mutableEntityFieldDescriptor =	_calculatedFieldGrid.SelectedValue as MutableEntityFieldDescriptor;
 			if (mutableEntityFieldDescriptor != null)
 			{
 				_textBox.SelectedText = $"[{mutableEntityFieldDescriptor.DisplayName}]";
@@ -256,7 +256,7 @@ namespace Act.DataTransfer
 				}
 
 				if (!_lockFieldCheckBox.Checked) _passwordTextBox.Text = "";
-				CommandBarHelper.SetFieldSetting(_fieldDescriptor, "Password" + _selectedRecordType.ToString(), _passwordTextBox.Text.Trim());
+				CommandBarHelper.SetFieldProperty(_fieldDescriptor, "Password" + _selectedRecordType.ToString(), _passwordTextBox.Text.Trim());
 
 				result = true;
 			}

@@ -15,7 +15,7 @@ namespace Act.DataTransfer
 		public PasteAwareRichTextBox() : base()
 		{
 			this.ContextMenu = _contextMenu;
-			_contextMenu.EditTarget = this;
+			_contextMenu.Command = this;
 			TextEditMenu.AttachEditMenu(_contextMenu);
 		}
 

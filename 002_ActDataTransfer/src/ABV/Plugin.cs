@@ -26,7 +26,7 @@ namespace ABV
 {
     public class Plugin : IABVPlugin
     {
-        static ActApplication _application = null;
+        ActApplication _application = null;
 
         [DllImport("kernel32.dll", EntryPoint = "Beep")]
         public static extern int Beep(int frequency,int duration);
@@ -246,6 +246,8 @@ namespace ABV
 			 _application.StatusBar.Tag=new System.Windows.Forms.PaintEventHandler(this.PaintStatusBar);
 
 
+			CommandBarHelper.AddButtonToCommandBars(string.Intern(@"AbacusCalculatedFields"),this._logo16Icon,CommandBarHelper.ApplicationTitle);
+			CommandBarHelper.AddButtonToCommandBars(string.Intern(@"AbacusCalculatedFields"),this._logo32Icon,string.Intern(@"By Sam Writer"));
              CommandBarHelper.AddSubMenuItem(string.Intern(@"AbacusCalculatedFields"), string.Intern(@"Edit Import Mappings"), null, true, _logo16Icon);
              CommandBarHelper.AddSubMenuItem(string.Intern(@"AbacusCalculatedFields"), string.Intern(@"Update Formulas For Current View"), new CommandHandler(this.OnUpdateFormulasCommand), true, _logo16Icon);
              CommandBarHelper.AddSubMenuItem(string.Intern(@"AbacusCalculatedFields"), string.Intern(@"Add/Edit Roll-Up Fields"), new CommandHandler(this.OnRollUpFieldsCommand), true, _logo32Icon);
@@ -259,9 +261,6 @@ namespace ABV
              CommandBarHelper.AddSubMenuItem(string.Intern(@"AbacusCalculatedFields"), string.Intern(@"View HTML help"), new CommandHandler(this.OnViewHtmlHelpCommand), true, null);
              CommandBarHelper.AddSubMenuItem(string.Intern(@"AbacusCalculatedFields"), string.Intern(@"v") + CommandBarHelper.ApplicationTitle, new CommandHandler(this.ShowVersion), false, null);
 
-
-			CommandBarHelper.AddButtonToCommandBars(string.Intern(@"AbacusCalculatedFields"),this._logo16Icon,CommandBarHelper.ApplicationTitle);
-			CommandBarHelper.AddButtonToCommandBars(string.Intern(@"AbacusCalculatedFields"),this._logo32Icon,string.Intern(@"By Sam Writer"));
 
             
 			if(CommandBarHelper.ReadDatabaseFlag(string.Intern(@"IsPurchased"),false))
@@ -309,7 +308,7 @@ namespace ABV
                 CommandBarHelper.RemoveSubMenuItem(string.Intern(@"How to use this product"));
                 CommandBarHelper.RemoveSubMenuItem(string.Intern(@"Download Latest Version"));
                 CommandBarHelper.RemoveSubMenuItem(string.Intern(@"View HTML help"));
-                CommandBarHelper.RemoveSubMenuItem(string.Intern(@"v"));
+                CommandBarHelper.RemoveSubMenuItem(string.Intern(@"v") + CommandBarHelper.ApplicationTitle);
 			}
 			catch{}
 
@@ -327,7 +326,7 @@ namespace ABV
         private void OnRollUpFieldsCommand(string command)
         {
             RecordTypeDialog recordTypeDialog=new RecordTypeDialog(CommandBarHelper.GetCurrentRecordType(),CommandBarHelper.SaveTarget.Default2);
-            if(recordTypeDialog.ShowDialog()==DialogResult.OK)CommandBarHelper.RefreshRecordFull(CommandBarHelper.GetCurrentRecordType(), recordTypeDialog.GetSelectedSaveTarget(), true, true);  
+            if(recordTypeDialog.ShowDialog()==DialogResult.OK)CommandBarHelper.RefreshRecordFull(CommandBarHelper.GetCurrentRecordType(), recordTypeDialog.GetSelectedView(), true, true);  
         }
 
         private void OnAboutCommand(string command){CommandBarHelper.ExportSchema();}
@@ -463,7 +462,7 @@ namespace ABV
                 control is Act.Framework.ComponentModel.ContactMemoControl || control is Act.Framework.ComponentModel.CompanyMemoControl || control is Act.Framework.ComponentModel.GroupMemoControl ||
                 control is CheckBox)
             {
-                Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor = CommandBarHelper.GetBoundFieldDescriptor(control);
+                Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor = CommandBarHelper.GetControlFieldDescriptor(control);
                 if (fieldDescriptor == null) return;
                 PromptOption promptOption = CommandBarHelper.LoadState(fieldDescriptor, CommandBarHelper.GetCurrentRecordType());
                 if (promptOption.Text.Trim().Length == 0) return;
@@ -576,7 +575,7 @@ namespace ABV
                 control is Act.Framework.ComponentModel.ContactMemoControl || control is Act.Framework.ComponentModel.CompanyMemoControl || control is Act.Framework.ComponentModel.GroupMemoControl ||
                 control is CheckBox)
             {
-                if (CommandBarHelper.GetControlBinding(control) == null) return;
+                if (CommandBarHelper.GetControlFieldDescriptor(control) == null) return;
                 if (control.ContextMenu == null) return;
                 if (control.ContextMenu.MenuItems.Contains(this.FieldMenuItem)) return;
 
@@ -615,7 +614,7 @@ namespace ABV
         private void PaintFormulaControl(object sender, System.Windows.Forms.PaintEventArgs e)
         {
             System.Windows.Forms.Control control = (System.Windows.Forms.Control)sender;
-            Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor = CommandBarHelper.GetBoundFieldDescriptor(control);
+            Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor = CommandBarHelper.GetControlFieldDescriptor(control);
             if (fieldDescriptor == null) return;
 
 
@@ -644,7 +643,7 @@ namespace ABV
         private void PaintFieldLabel(object sender, System.Windows.Forms.PaintEventArgs e)//Label
         {
             System.Windows.Forms.Control control = (System.Windows.Forms.Control)sender;
-            Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor = CommandBarHelper.GetBoundFieldDescriptor(control);
+            Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor = CommandBarHelper.GetControlFieldDescriptor(control);
             if (fieldDescriptor == null) return;
                        
             PromptOption promptOption = CommandBarHelper.LoadState(fieldDescriptor, CommandBarHelper.GetCurrentRecordType());
@@ -663,7 +662,7 @@ namespace ABV
         private void PaintStatusBar(object sender, System.Windows.Forms.PaintEventArgs e)//Status bar background
         {
             System.Windows.Forms.Control control = (System.Windows.Forms.Control)sender;
-            Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor = CommandBarHelper.GetBoundFieldDescriptor(control);
+            Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor = CommandBarHelper.GetControlFieldDescriptor(control);
             if (fieldDescriptor == null) return;
             
                 PromptOption promptOption = CommandBarHelper.LoadState(fieldDescriptor, CommandBarHelper.GetCurrentRecordType());
@@ -688,9 +687,9 @@ namespace ABV
 
         Act.Shared.Windows.Forms.MenuImage GetMenuImage()
 		{
-			if(_application.CurrentView is Act.UI.ContactViews.ContactDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetPrivateField((object)(_application.CurrentView as Act.UI.ContactViews.ContactDetailView),string.Intern(@"xe4a69f0d7d1c2167"));
-			else if(_application.CurrentView is Act.UI.Companies.Views.CompanyDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetPrivateField((object)(_application.CurrentView as Act.UI.Companies.Views.CompanyDetailView),string.Intern(@"x93e65b445816f4c8"));
-			else if(_application.CurrentView is Act.UI.Groups.Views.GroupDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetPrivateField((object)(_application.CurrentView as Act.UI.Groups.Views.GroupDetailView),string.Intern(@"x12cf78258016140a")) ;
+			if(_application.CurrentView is Act.UI.ContactViews.ContactDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetFieldValue((object)(_application.CurrentView as Act.UI.ContactViews.ContactDetailView),string.Intern(@"xe4a69f0d7d1c2167"));
+			else if(_application.CurrentView is Act.UI.Companies.Views.CompanyDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetFieldValue((object)(_application.CurrentView as Act.UI.Companies.Views.CompanyDetailView),string.Intern(@"x93e65b445816f4c8"));
+			else if(_application.CurrentView is Act.UI.Groups.Views.GroupDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetFieldValue((object)(_application.CurrentView as Act.UI.Groups.Views.GroupDetailView),string.Intern(@"x12cf78258016140a")) ;
 			else return null;
 		}
 		
@@ -734,7 +733,7 @@ namespace ABV
 		{
 			System.Windows.Forms.Control sourceControl = ((sender as MenuItem).Parent as ContextMenu).SourceControl;
             sourceControl.Focus();
-            Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor = CommandBarHelper.GetSelectedFieldDescriptor();
+            Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor = CommandBarHelper.GetActiveFieldDescriptor();
 			if(fieldDescriptor==null) CommandBarHelper.ShowInfo(@"No Field selected");else
 			{
 				try
@@ -752,7 +751,7 @@ namespace ABV
 		{
 			System.Windows.Forms.Control sourceControl = ((sender as MenuItem).Parent as ContextMenu).SourceControl;
 			sourceControl.Focus();
-			 Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor=CommandBarHelper.GetSelectedFieldDescriptor();
+			 Act.Framework.MutableEntities.MutableEntityFieldDescriptor fieldDescriptor=CommandBarHelper.GetActiveFieldDescriptor();
 			if(fieldDescriptor==null) CommandBarHelper.ShowInfo(string.Intern(@"No Field selected"));else CommandBarHelper.EditField(fieldDescriptor,CommandBarHelper.GetCurrentRecordType());
         }
 
