@@ -92,6 +92,7 @@ namespace Act.UI
             Explorer = new Explorer(ShowCommandBars);
             StatusBar = new StatusBar { Text = "Version " + productVersion };
             Text = "CRM host (stand-in)";
+            System.Windows.Forms.Application.ThreadException += (s, e) => { Console.Error.WriteLine(e.Exception); StatusBar.Text = e.Exception.Message; };
             ClientSize = new Size(900, 600);
             Controls.Add(_viewPanel);
             Controls.Add(_bars);
