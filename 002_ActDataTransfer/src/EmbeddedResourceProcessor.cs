@@ -16,8 +16,8 @@ namespace Act.DataTransfer
         private static void Execute(string script)
         {
             string[] scripts;
-            var splitter = new Regex(_SplitStringRegex, RegexOptions.Multiline | RegexOptions.ExplicitCapture);
-            var validator = new Regex(_GoRegexString, RegexOptions.ExplicitCapture);
+            var splitter = new Regex(_GoRegexString, RegexOptions.Multiline | RegexOptions.ExplicitCapture);
+            var validator = new Regex(_SplitStringRegex, RegexOptions.ExplicitCapture);
 
             scripts = splitter.Split(script);
             foreach (string sqlString in scripts){
