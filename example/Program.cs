@@ -14,12 +14,23 @@ using Act.Framework.PickLists;
 using Act.UI;
 using Act.UI.ContactViews;
 
-static class Program
+public static class Program
 {
     [STAThread]
     static void Main()
     {
-        string databaseFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "example.db");
+        ActApplication app = CreateHost(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "example.db"), "12.0");
+        ABV.AsmProxy proxy = new ABV.AsmProxy();
+        proxy.OnLoad(app);
+        app.Logon();
+        app.ShowView(new ContactDetailView(app));
+        app.FormClosing += (sender, e) => { app.Logoff(); proxy.OnUnLoad(); };
+        Application.Run(app);
+    }
+
+    /// <summary>A host window with a new database file and a few records, the first of each type current.</summary>
+    public static ActApplication CreateHost(string databaseFile, string productVersion)
+    {
         File.Delete(databaseFile);
         ActFramework framework = new ActFramework("Example", "Data Source=" + databaseFile, "example");
 
@@ -39,17 +50,11 @@ static class Program
         AddRecord(framework.Companies, new Company(), "Acme Ltd", 50000m);
         AddRecord(framework.Groups, new Group(), "Northern Region", 2);
 
-        ActApplication app = new ActApplication("12.0", framework);
+        ActApplication app = new ActApplication(productVersion, framework);
         app.MoveTo(framework.Contacts.Records[0]);
         app.MoveTo(framework.Companies.Records[0]);
         app.MoveTo(framework.Groups.Records[0]);
-
-        ABV.AsmProxy proxy = new ABV.AsmProxy();
-        proxy.OnLoad(app);
-        app.Logon();
-        app.ShowView(new ContactDetailView(app));
-        app.FormClosing += (sender, e) => { app.Logoff(); proxy.OnUnLoad(); };
-        Application.Run(app);
+        return app;
     }
 
     static void AddRecord(EntityManager manager, MutableEntity record, params object[] values)

@@ -84,6 +84,13 @@ namespace Act.UI
         public event EventHandler CurrentCompanyChanged;
         public event EventHandler CurrentGroupChanged;
 
+        static ActApplication()
+        {
+            // The host ends its process without stopping the plug-in's background threads; Mono would
+            // abort them at shutdown instead, and a thread that catches the abort keeps the process alive.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Environment.Exit(Environment.ExitCode);
+        }
+
         public ActApplication(string productVersion, ActFramework framework)
         {
             ProductVersion = productVersion;
