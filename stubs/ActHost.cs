@@ -43,7 +43,7 @@ namespace Act.UI
         public Company CurrentCompany { get; internal set; }
         public Group CurrentGroup { get; internal set; }
 
-        internal void OnLayoutLoaded(LayoutFileInfo layout) { if (LayoutLoaded != null) LayoutLoaded(layout); }
+        internal Delegate LayoutLoadedHandlers { get { return LayoutLoaded; } }
     }
 
     public class Explorer
@@ -99,7 +99,7 @@ namespace Act.UI
             Explorer = new Explorer(ShowCommandBars);
             StatusBar = new StatusBar { Text = "Version " + productVersion };
             Text = "CRM host (stand-in)";
-            System.Windows.Forms.Application.ThreadException += (s, e) => { Console.Error.WriteLine(e.Exception); StatusBar.Text = e.Exception.Message; };
+            System.Windows.Forms.Application.ThreadException += (s, e) => ReportError(e.Exception);
             ClientSize = new Size(900, 600);
             Controls.Add(_viewPanel);
             Controls.Add(_bars);
@@ -122,19 +122,35 @@ namespace Act.UI
         {
             CommandHandler handler;
             if (command == null || !_commands.TryGetValue(command, out handler)) return false;
-            handler(command);
+            Raise(handler, command);
             return true;
+        }
+
+        /// <summary>Shows an error a plug-in raised in the status bar and the log; the host goes on.</summary>
+        public void ReportError(Exception error)
+        {
+            Console.Error.WriteLine(error);
+            StatusBar.Text = error.Message.Replace("\n", " ");
+        }
+
+        /// <summary>Calls each handler on its own, so one that fails does not stop the others.</summary>
+        void Raise(Delegate handlers, params object[] args)
+        {
+            if (handlers == null) return;
+            foreach (Delegate handler in handlers.GetInvocationList())
+                try { handler.DynamicInvoke(args); }
+                catch (System.Reflection.TargetInvocationException ex) { ReportError(ex.InnerException); }
         }
 
         public void Logon()
         {
             ActFramework.IsLoggedOn = true;
-            if (AfterLogon != null) AfterLogon(this, EventArgs.Empty);
+            Raise(AfterLogon, this, EventArgs.Empty);
         }
 
         public void Logoff()
         {
-            if (BeforeLogoff != null) BeforeLogoff(this, EventArgs.Empty);
+            Raise(BeforeLogoff, this, EventArgs.Empty);
             ActFramework.IsLoggedOn = false;
         }
 
@@ -145,8 +161,8 @@ namespace Act.UI
             _viewPanel.Controls.Add(view);
             view.Show();
             view.RefreshView();
-            if (ViewLoaded != null) ViewLoaded(this, new ViewEventArgs(view));
-            ApplicationState.OnLayoutLoaded(new LayoutFileInfo(view.GetType().Name));
+            Raise(ViewLoaded, this, new ViewEventArgs(view));
+            Raise(ApplicationState.LayoutLoadedHandlers, new LayoutFileInfo(view.GetType().Name));
         }
 
         /// <summary>Makes a record the current one of its type.</summary>
@@ -158,7 +174,7 @@ namespace Act.UI
             if (CurrentView != null) CurrentView.RefreshView();
         }
 
-        void Raise(EventHandler handler) { if (handler != null) handler(this, EventArgs.Empty); }
+        void Raise(EventHandler handler) { Raise(handler, this, EventArgs.Empty); }
 
         void MoveBy(int step)
         {

@@ -91,6 +91,10 @@ sealed class Host : IDisposable
         App.ShowView(new ContactDetailView(App));
     }
 
+    /// <summary>Moves to the contact list: on a detail view every repaint of a formula control runs the
+    /// hidden field-property query, which fails, and a dialog repaints its owner before it opens.</summary>
+    public void ShowContactList() { App.ShowView(new ContactListView(App)); }
+
     public int PluginCount { get { return ((System.Collections.ArrayList)typeof(ABV.AsmProxy).GetField("_plugins", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Proxy)).Count; } }
 
     /// <summary>Runs a host command and lets the dialogs it opens be answered.</summary>
