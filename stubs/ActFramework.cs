@@ -147,10 +147,11 @@ namespace Act.Framework.MutableEntities
                 get { object value; return _values.TryGetValue(fieldName, out value) ? value : null; }
             }
 
-            internal void Set(string fieldName, object value)
+            /// <summary>Stores the value under the field's "Table.Column" name and tells the listeners its display name.</summary>
+            internal void Set(string fieldName, string displayName, object value)
             {
                 _values[fieldName] = value;
-                if (FieldChanged != null) FieldChanged(fieldName);
+                if (FieldChanged != null) FieldChanged(displayName);
             }
         }
     }
@@ -163,7 +164,7 @@ namespace Act.Framework.MutableEntities
         public object GetValue(MutableEntity entity) { return entity.Fields[TableName + "." + ColumnName, true]; }
 
         /// <summary>Writes the value and raises the record's FieldChanged.</summary>
-        public void SetValue(MutableEntity entity, object value) { entity.Fields.Set(TableName + "." + ColumnName, value); }
+        public void SetValue(MutableEntity entity, object value) { entity.Fields.Set(TableName + "." + ColumnName, DisplayName, value); }
     }
 
     public class EntityManager

@@ -130,7 +130,7 @@ namespace Act.UI
         public void ReportError(Exception error)
         {
             Console.Error.WriteLine(error);
-            StatusBar.Text = error.Message.Replace("\n", " ");
+            StatusBar.Text = error.Message.Replace("\r", "").Replace("\n", " ");
         }
 
         /// <summary>Calls each handler on its own, so one that fails does not stop the others.</summary>

@@ -64,10 +64,11 @@ namespace Act.UI.PickList
 
 namespace Act.UI.Contacts.Views
 {
-    /// <summary>A record's fields, each a label and a control bound to its descriptor.</summary>
+    /// <summary>A record's fields, each a label and a control bound to its descriptor; the controls share one context menu.</summary>
     public abstract class DetailView : ActView
     {
         readonly Dictionary<Control, MutableEntityFieldDescriptor> _bindings = new Dictionary<Control, MutableEntityFieldDescriptor>();
+        readonly ContextMenu _fieldMenu = new ContextMenu();
         bool _loading;
 
         protected DetailView(ActApplication app, RecordType recordType) : base(app)
@@ -80,7 +81,7 @@ namespace Act.UI.Contacts.Views
                 Control control = CreateFieldControl(descriptor);
                 control.Location = new Point(152, top);
                 control.Width = 300;
-                control.ContextMenu = new ContextMenu();
+                control.ContextMenu = _fieldMenu;
                 _bindings[control] = descriptor;
                 if (control is CheckBox) ((CheckBox)control).CheckedChanged += (s, e) => Store(control, ((CheckBox)control).Checked);
                 else control.Validated += (s, e) => Store(control, control.Text);

@@ -43,7 +43,8 @@ sealed class Dialogs : IDisposable
                 if (form.Modal && form.Visible && _handled.Add(form))
                 {
                     Seen.Add(form.GetType().Name + "|" + form.Text + "|" + Describe(form));
-                    if (Answer == null || !Answer(form)) form.Close();
+                    // Answered after the tick returns, so that a dialog the answer opens is answered too.
+                    form.BeginInvoke((Action)(() => { if (Answer == null || !Answer(form)) Cancel(form); }));
                 }
         };
         _timer.Start();
@@ -64,6 +65,13 @@ sealed class Dialogs : IDisposable
             yield return c;
             foreach (Control child in All(c)) yield return child;
         }
+    }
+
+    static void Cancel(Form form)
+    {
+        Button cancel = All(form).OfType<Button>().FirstOrDefault(b => b.Text == "Cancel");
+        if (cancel != null) cancel.PerformClick();
+        else form.Close();
     }
 
     public static void Click(Form form, string buttonText)
