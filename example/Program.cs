@@ -25,7 +25,7 @@ public static class Program
         app.Logon();
         app.ShowView(new ContactDetailView(app));
         app.FormClosing += (sender, e) => { app.Logoff(); proxy.OnUnLoad(); };
-        Application.Run(app);
+        app.Run();
     }
 
     /// <summary>A host window with a new database file and a few records, the first of each type current.</summary>

@@ -114,6 +114,14 @@ namespace Act.UI
         public StatusBar StatusBar { get; private set; }
         public ActView CurrentView { get; private set; }
 
+        /// <summary>Runs the window until it is closed; an error a plug-in raises on the way is reported and the window goes on.</summary>
+        public void Run()
+        {
+            while (!IsDisposed)
+                try { System.Windows.Forms.Application.Run(this); }
+                catch (Exception ex) { ReportError(ex); }
+        }
+
         public void RegisterCommand(string command, CommandHandler handler, RegisterType type) { _commands[command] = handler; }
         public void RevokeCommand(string command) { _commands.Remove(command); }
 

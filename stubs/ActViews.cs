@@ -113,8 +113,12 @@ namespace Act.UI.Contacts.Views
             MutableEntityFieldDescriptor descriptor = _bindings[control];
             if (_loading || Entity == null || Equals(value, descriptor.GetValue(Entity) ?? "")) return;
             Act.Framework.PickLists.PickList pickList = Application.ActFramework.PickLists.GetPickList(descriptor.PickListName);
-            if (pickList != null && !pickList.Items.Contains((string)value)) Application.ActFramework.PickLists.AddItem(pickList, (string)value);
-            descriptor.SetValue(Entity, value);
+            try
+            {
+                if (pickList != null && !pickList.Items.Contains((string)value)) Application.ActFramework.PickLists.AddItem(pickList, (string)value);
+                descriptor.SetValue(Entity, value);
+            }
+            catch (Exception ex) { Application.ReportError(ex); }
         }
     }
 
