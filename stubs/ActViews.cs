@@ -71,14 +71,19 @@ namespace Act.UI.Contacts.Views
         readonly ContextMenu _fieldMenu = new ContextMenu();
         bool _loading;
 
-        protected DetailView(ActApplication app, RecordType recordType) : base(app)
+        readonly RecordType _recordType;
+
+        /// <summary>Makes a check box for a yes/no field, a pick-list control for a field with a pick list, else a memo control.</summary>
+        protected DetailView(ActApplication app, RecordType recordType, Func<MutableEntityFieldDescriptor, Control> checkBox,
+            Func<MutableEntityFieldDescriptor, Control> pickList, Func<MutableEntityFieldDescriptor, Control> memo) : base(app)
         {
+            _recordType = recordType;
             AutoScroll = true;
             int top = 8;
             foreach (MutableEntityFieldDescriptor descriptor in app.ActFramework.GetManager(recordType).Descriptors)
             {
                 Controls.Add(new Label { Text = descriptor.DisplayName, Location = new Point(8, top + 3), Width = 140 });
-                Control control = CreateFieldControl(descriptor);
+                Control control = descriptor.ACTFieldType == FieldDataType.YesNo ? checkBox(descriptor) : descriptor.PickListName != null ? pickList(descriptor) : memo(descriptor);
                 control.Location = new Point(152, top);
                 control.Width = 300;
                 control.ContextMenu = _fieldMenu;
@@ -92,8 +97,14 @@ namespace Act.UI.Contacts.Views
             }
         }
 
-        protected abstract MutableEntity Entity { get; }
-        protected abstract Control CreateFieldControl(MutableEntityFieldDescriptor descriptor);
+        MutableEntity Entity
+        {
+            get
+            {
+                ActApplicationState state = Application.ApplicationState;
+                return _recordType == RecordType.Contact ? state.CurrentContact : _recordType == RecordType.Company ? (MutableEntity)state.CurrentCompany : state.CurrentGroup;
+            }
+        }
 
         public override void RefreshView()
         {
@@ -161,16 +172,9 @@ namespace Act.UI.ContactViews
     {
         private MenuImage xe4a69f0d7d1c2167 = new MenuImage();
 
-        public ContactDetailView(ActApplication app) : base(app, RecordType.Contact) { }
-
-        protected override MutableEntity Entity { get { return Application.ApplicationState.CurrentContact; } }
-
-        protected override Control CreateFieldControl(MutableEntityFieldDescriptor d)
-        {
-            if (d.ACTFieldType == FieldDataType.YesNo) return new ContactCheckBox { ContactFieldDescriptor = d };
-            if (d.PickListName != null) return new NuPicklistControl { ContactFieldDescriptor = d };
-            return new ContactMemoControl { ContactFieldDescriptor = d };
-        }
+        public ContactDetailView(ActApplication app)
+            : base(app, RecordType.Contact, d => new ContactCheckBox { ContactFieldDescriptor = d }, d => new NuPicklistControl { ContactFieldDescriptor = d },
+                d => new ContactMemoControl { ContactFieldDescriptor = d }) { }
     }
 
     public class ContactListView : RecordListView { public ContactListView(ActApplication app) : base(app, RecordType.Contact) { } }
@@ -186,16 +190,9 @@ namespace Act.UI.Companies.Views
     {
         private MenuImage x93e65b445816f4c8 = new MenuImage();
 
-        public CompanyDetailView(ActApplication app) : base(app, RecordType.Company) { }
-
-        protected override MutableEntity Entity { get { return Application.ApplicationState.CurrentCompany; } }
-
-        protected override Control CreateFieldControl(MutableEntityFieldDescriptor d)
-        {
-            if (d.ACTFieldType == FieldDataType.YesNo) return new CompanyCheckBox { CompanyFieldDescriptor = d };
-            if (d.PickListName != null) return new CompanyPickListControl { CompanyFieldDescriptor = d };
-            return new CompanyMemoControl { CompanyFieldDescriptor = d };
-        }
+        public CompanyDetailView(ActApplication app)
+            : base(app, RecordType.Company, d => new CompanyCheckBox { CompanyFieldDescriptor = d }, d => new CompanyPickListControl { CompanyFieldDescriptor = d },
+                d => new CompanyMemoControl { CompanyFieldDescriptor = d }) { }
     }
 
     public class CompanyListView : RecordListView { public CompanyListView(ActApplication app) : base(app, RecordType.Company) { } }
@@ -211,16 +208,9 @@ namespace Act.UI.Groups.Views
     {
         private MenuImage x12cf78258016140a = new MenuImage();
 
-        public GroupDetailView(ActApplication app) : base(app, RecordType.Group) { }
-
-        protected override MutableEntity Entity { get { return Application.ApplicationState.CurrentGroup; } }
-
-        protected override Control CreateFieldControl(MutableEntityFieldDescriptor d)
-        {
-            if (d.ACTFieldType == FieldDataType.YesNo) return new GroupCheckBox { GroupFieldDescriptor = d };
-            if (d.PickListName != null) return new GroupPickListControl { GroupFieldDescriptor = d };
-            return new GroupMemoControl { GroupFieldDescriptor = d };
-        }
+        public GroupDetailView(ActApplication app)
+            : base(app, RecordType.Group, d => new GroupCheckBox { GroupFieldDescriptor = d }, d => new GroupPickListControl { GroupFieldDescriptor = d },
+                d => new GroupMemoControl { GroupFieldDescriptor = d }) { }
     }
 
     public class GroupListView : RecordListView { public GroupListView(ActApplication app) : base(app, RecordType.Group) { } }
