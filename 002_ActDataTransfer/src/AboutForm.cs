@@ -236,10 +236,10 @@ namespace Act.DataTransfer
 			if (!CommandBarHelper.PromptForKey())
 				return;
 
-			AboutDialog dialog = new AboutDialog(
+			using (AboutDialog dialog = new AboutDialog(
 				CommandBarHelper.ApplicationTitle,
-				CommandBarHelper.ApplicationVersion);
-			dialog.ShowDialog();
+				CommandBarHelper.ApplicationVersion))
+				dialog.ShowDialog();
 			this.Close();
 		}
 	}

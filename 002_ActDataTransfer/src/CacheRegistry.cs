@@ -102,7 +102,7 @@ namespace Act.DataTransfer
 
             if (_pageTexts.ContainsKey(entry.Key))
             {
-                return _pageTexts[entry.Key].ToString();
+                return (string)_pageTexts[entry.Key];
             }
 
             return null;

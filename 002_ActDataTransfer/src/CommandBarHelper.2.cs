@@ -112,8 +112,9 @@ namespace Act.DataTransfer
 			{
 				SaveCurrentView();
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				ShowInfo(ex.Message);
 			}
 		}
 
@@ -171,7 +172,7 @@ namespace Act.DataTransfer
 			if (fields.Length == 1)
 			{
 				object single = fields[0].GetValue(target);
-				if (single.ToString() == target.ToString() && target is ValueType && single is ValueType)
+				if (single != null && single.ToString() == target.ToString() && target is ValueType && single is ValueType)
 					return null;
 			}
 

@@ -101,8 +101,13 @@ namespace Act.DataTransfer {
         }
 
         public static string GetTokenValue(string fieldName, string token) {
-            string sql_query1 = string.Format(string.Intern("SELECT TOP 1 SubstitutionString FROM SubstitutionToken WHERE Name LIKE {0})SELECT TOP 1 SubstitutionString FROM SubstitutionToken WHERE Name LIKE '{1}'"),fieldName,token);
-            return ExecuteScalar2(sql_query1).ToString();
+            string sql_query1 = string.Intern("SELECT TOP 1 SubstitutionString FROM SubstitutionToken WHERE Name LIKE @fieldName)SELECT TOP 1 SubstitutionString FROM SubstitutionToken WHERE Name LIKE @token");
+            lock (CommandLock)
+                using (Act.Data.ActDb.ActDbCommand command = CreateCommand(sql_query1)) {
+                    command.Parameters.Add(string.Intern("@fieldName"), fieldName);
+                    command.Parameters.Add(string.Intern("@token"), token);
+                    return command.ExecuteScalar().ToString();
+                }
         }
 
         public static string WrapWithMarkers(string sql) {
@@ -126,7 +131,7 @@ namespace Act.DataTransfer {
             string userName = string.Intern("");
             string query_id = Expand(ref query, recordType, ref userName, null);
             MutableEntity entity = GetCurrentEntity(recordType);
-            string sql_query1 = string.Intern("/* WindowsUser=") + userName + string.Intern("*/ /* Persona=") + userName + string.Intern("*/ /* Contact ID=") + entity.ID + string.Intern("*/ ");
+            string sql_query1 = string.Intern("/* WindowsUser=") + userName + string.Intern("*/ /* Persona=") + userName + string.Intern("*/ /* Contact ID=") + entity?.ID + string.Intern("*/ ");
             string sql_query = WrapWithMarkers(string.Intern("/* ") + query + string.Intern("*/ \r\n ") + query_id + sql_query1);
             try {
                 return ExecuteScalar2(sql_query);

@@ -118,7 +118,7 @@ namespace Act.DataTransfer
 						string.Intern(StringDecoder.DecodeString("",1634663167)));
 					string filePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 					filePath = string.Concat(filePath, string.Intern(StringDecoder.DecodeString("",2042923969)), fileName);
-					using(StreamWriter writer = new StreamWriter(filePath, true))
+					using(StreamWriter writer = new StreamWriter(filePath, false))
 					{
 						writer.Write(option.Text);
 						writer.Close();
@@ -161,7 +161,10 @@ namespace Act.DataTransfer
 						SaveFieldValue(field, text, recordType, 
 							dialog.GetSelectedView());
 					}
-					catch{}
+					catch(Exception ex)
+					{
+						ShowInfo(ex.Message);
+					}
 					object cachedValue = null;
 					try
 					{
@@ -320,8 +323,9 @@ namespace Act.DataTransfer
 				dialog.FileName = fileName;
 				break;
 			}
-			if(dialog.ShowDialog() == DialogResult.OK)
-				return dialog.FileName;
+			using(dialog)
+				if(dialog.ShowDialog() == DialogResult.OK)
+					return dialog.FileName;
 			return null;
 		}
 	}

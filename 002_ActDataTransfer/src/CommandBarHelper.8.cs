@@ -10,7 +10,7 @@ using Act.Framework.ComponentModel;
 using Act.Data.ActDb;
 namespace Act.DataTransfer {
 	public partial class CommandBarHelper{
-		public static void ShowMainDialog () {AboutForm aboutForm = new AboutForm (ApplicationTitle + "  Calculation Error Report" + ApplicationVersion + " - Qualified Date Determination Error Report", "searchAbacusResults");aboutForm.ShowDialog ();}
+		public static void ShowMainDialog () {using (AboutForm aboutForm = new AboutForm (ApplicationTitle + "  Calculation Error Report" + ApplicationVersion + " - Qualified Date Determination Error Report", "searchAbacusResults"))aboutForm.ShowDialog ();}
 		public delegate void ExpansionCallback(string text, Act.Framework.RecordType recordType);public delegate void ControlAction(System.Windows.Forms.Control control);public delegate void ControlActionWithArgument(System.Windows.Forms.Control control,object argument);
 		public enum SaveTarget : int {Primary = 0, Secondary = 1, Default2 = 2, All = Primary, AllRecords = Primary, Contacts = Primary, Database = Primary, Remove = Primary, Lookup = Secondary, Companies = Secondary, DefinitionOnly = Default2}
 		public static void SetFieldValue (Act.Framework.MutableEntities.MutableEntityFieldDescriptor descriptor, Act.Framework.MutableEntities.MutableEntity entity, object value) {if (value == null)descriptor.SetValue (entity,null);else {string typeName = value.GetType ().ToString ().Replace ("System.","");if (typeName == "") descriptor.SetValue (entity, null);else{string conversion = "";object converted = value;try {Act.Framework.Database.FieldDataType fieldType = descriptor.ACTFieldType;switch (fieldType){

@@ -59,6 +59,8 @@ namespace Act.DataTransfer
 
 		public static void Shutdown()
 		{
+			lock (connectionLock)
+				if (cachedConnection != null) cachedConnection.Close();
 		}
 
 
@@ -103,6 +105,7 @@ namespace Act.DataTransfer
 				{
 					string joinedQuery = query + string.Intern(StringDecoder.DecodeString("", 1990689230)) + tableName + string.Intern(StringDecoder.DecodeString("", 1776726634)) + tableName + string.Intern(StringDecoder.DecodeString("", 73746849));
 					query = joinedQuery;
+					tableName = string.Intern(StringDecoder.DecodeString("", 1402987436));
 				}
 				else
 				{
@@ -291,7 +294,8 @@ namespace Act.DataTransfer
 		public static int ExecuteNonQuery2(string commandText)
 		{
 			lock (CommandLock)
-				return CreateCommand(commandText).ExecuteNonQuery();
+				using (ActDbCommand command = CreateCommand(commandText))
+					return command.ExecuteNonQuery();
 		}
 
 		public static int ExecuteNonQuery3(ActDbCommand command)
@@ -303,7 +307,8 @@ namespace Act.DataTransfer
 		public static object ExecuteScalar2(string commandText)
 		{
 			lock (CommandLock)
-				return CreateCommand(commandText).ExecuteScalar();
+				using (ActDbCommand command = CreateCommand(commandText))
+					return command.ExecuteScalar();
 		}
 
 		public static IDataReader ExecuteReader2(string commandText)

@@ -343,7 +343,7 @@ namespace Act.DataTransfer
 				if ( frm.ShowDialog() != DialogResult.OK )
 					return;
 
-				string note = frm.Formula.Trim().Replace( Environment.NewLine, @"\p{Lt}" );
+				string note = frm.Formula.Trim().Replace( Environment.NewLine, " " );
 				if ( note != null && note.Length > 500 )
 				  note = note.Substring(0, 500);
 

@@ -127,10 +127,10 @@ namespace Act.DataTransfer
 			MutableEntityFieldDescriptor descriptor = (MutableEntityFieldDescriptor)field;
 			try
 			{
-				object cached = _columnTypes[CommandBarHelper.GetColumnName(descriptor)];
+				string tableName = (CommandBarHelper.GetTableName(descriptor) ?? "").Replace("'", "''");
+				object cached = _columnTypes[tableName + "." + CommandBarHelper.GetColumnName(descriptor)];
 				if (cached != null) return cached;
 
-				string tableName = (CommandBarHelper.GetTableName(descriptor) ?? "").Replace("'", "''");
 				string sql = "SELECT COLUMN_NAME, DATA_TYPE, CHARACTER_MAXIMUM_LENGTH, NUMERIC_PRECISION, NUMERIC_SCALE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = '" + tableName + "'";
 				lock (CommandBarHelper.CommandLock)
 				{
@@ -154,23 +154,23 @@ namespace Act.DataTransfer
 								case "date":
 								case "uniqueidentifier":
 								case "ntext":
-									_columnTypes[reader["COLUMN_NAME"]] = reader["DATA_TYPE"];
+									_columnTypes[tableName + "." + reader["COLUMN_NAME"]] = reader["DATA_TYPE"];
 									break;
 
 								case "decimal":
 								case "numeric":
-									_columnTypes[reader["COLUMN_NAME"]] = string.Concat(reader["DATA_TYPE"], "(", reader["NUMERIC_PRECISION"], ", ", reader["NUMERIC_SCALE"], ")");
+									_columnTypes[tableName + "." + reader["COLUMN_NAME"]] = string.Concat(reader["DATA_TYPE"], "(", reader["NUMERIC_PRECISION"], ", ", reader["NUMERIC_SCALE"], ")");
 									break;
 
 								default:
-									_columnTypes[reader["COLUMN_NAME"]] = string.Concat(reader["DATA_TYPE"], "(", reader["CHARACTER_MAXIMUM_LENGTH"], ")");
+									_columnTypes[tableName + "." + reader["COLUMN_NAME"]] = string.Concat(reader["DATA_TYPE"], "(", reader["CHARACTER_MAXIMUM_LENGTH"], ")");
 									break;
 							}
 						}
 					}
 				}
 
-				object type = _columnTypes[CommandBarHelper.GetColumnName(descriptor)];
+				object type = _columnTypes[tableName + "." + CommandBarHelper.GetColumnName(descriptor)];
 				if (type != null) return type;
 				throw new Exception(CommandBarHelper.GetFullFieldName(descriptor) + " was not found in the database.");
 			}
@@ -354,14 +354,14 @@ namespace Act.DataTransfer
 
 		private void _aboutButton_Click(object sender, EventArgs e)
 		{
-			AboutDialog about = new AboutDialog(CommandBarHelper.ApplicationTitle, CommandBarHelper.ApplicationVersion);
-			about.ShowDialog();
+			using (AboutDialog about = new AboutDialog(CommandBarHelper.ApplicationTitle, CommandBarHelper.ApplicationVersion))
+				about.ShowDialog();
 		}
 
 		private void FunctionDesignerButton_Click(object sender, EventArgs e)
 		{
-			OptionsForm options = new OptionsForm();
-			options.ShowDialog();
+			using (OptionsForm options = new OptionsForm())
+				options.ShowDialog();
 		}
 
 		private static Hashtable _columnTypes = new Hashtable();
