@@ -438,7 +438,7 @@ namespace Act.DataTransfer
 			this.contactLinkLabel.Size = new System.Drawing.Size(272, 24);
 			this.contactLinkLabel.TabIndex = 7;
 			this.contactLinkLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.contactLinkLabel.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnWebLinkClicked);
+			this.contactLinkLabel.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnEmailLinkClicked);
 			// 
 			// AboutDialog
 			// 
@@ -468,10 +468,10 @@ namespace Act.DataTransfer
 		#endregion
 
 		private void OnEmailLinkClicked( object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e ) {
-			Process.Start(((LinkLabel) sender).Text.Trim());
+			Process.Start("mailto:"+((LinkLabel) sender).Text.Trim());
 		}
 		private void OnWebLinkClicked( object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e ) { 
-			Process.Start("http://"+((LinkLabel) sender).Text.Trim());
+			Process.Start(((LinkLabel) sender).Text.Trim());
 		}
 
 	}

@@ -18,8 +18,8 @@ namespace Act.DataTransfer
 		public const int WmChar = 258;
 
 		public const int WmPaste = 770;
-		public const int EmSetLangOptions = 1245;
-		public const int EmGetLangOptions = 1246;
+		public const int EmSetLangOptions = 1144;
+		public const int EmGetLangOptions = 1145;
 
 		public const int VkControl = 17;
 		public const int VkUp = 38;
@@ -27,7 +27,7 @@ namespace Act.DataTransfer
 		public const int VkNumLock = 144;
 
 		public const short HitTestClient = 0x0001;
-		public const short SwpShowWindow = unchecked((short)0x80);
+		public const short SwpShowWindow = 0x40;
 		[DllImport("user32", EntryPoint="SendMessage")]
 		public static extern int SendMessage(nint hWnd, int msg, int wParam, nint lParam);
 

@@ -104,13 +104,21 @@ namespace Act.DataTransfer
 			System.Boolean handled = false;
 			System.Windows.Forms.IDataObject data = System.Windows.Forms.Clipboard.GetDataObject();
 
-			if(data.GetDataPresent(System.Windows.Forms.DataFormats.Text) == true)
+			if(data != null && data.GetDataPresent(System.Windows.Forms.DataFormats.Text) == true)
 			{
 				SelectedText = data.GetData(System.Windows.Forms.DataFormats.Text).ToString();
 				handled = true;
 			}
 
 			return handled;
+		}
+
+		protected override void OnLostFocus(System.EventArgs e)
+		{
+			// the key-up of a modifier released elsewhere never reaches this box
+			_controlDown = false;
+			_shiftDown = false;
+			base.OnLostFocus(e);
 		}
 
 		System.Boolean HandleCut()

@@ -272,7 +272,7 @@ namespace Act.DataTransfer
             switch ((EditCommand)menu.Command)
             {
                 case EditCommand.Undo:
-                    ((FormulaTextBox)textBox).Undo();
+                    if (textBox is FormulaTextBox) ((FormulaTextBox)textBox).Undo(); else textBox.Undo();
                     break;
                 case EditCommand.Redo:
                     ((FormulaTextBox)textBox).Redo();
@@ -327,13 +327,13 @@ namespace Act.DataTransfer
                     switch (item)
                     {
                         case EditCommand.Undo:
-                            customItem.Enabled = ((FormulaTextBox)textBox).CanUndo;
+                            customItem.Enabled = textBox is FormulaTextBox ? ((FormulaTextBox)textBox).CanUndo : textBox.CanUndo;
                             break;
                         case EditCommand.Redo:
-                            customItem.Enabled = ((FormulaTextBox)textBox).CanRedo;
+                            customItem.Enabled = textBox is FormulaTextBox && ((FormulaTextBox)textBox).CanRedo;
                             break;
                         case EditCommand.Paste:
-                            customItem.Enabled = Clipboard.GetDataObject().GetDataPresent(DataFormats.Text);
+                            customItem.Enabled = Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.Text);
                             break;
                         case EditCommand.SelectAll:
                             customItem.Enabled = textBox.TextLength > 0;

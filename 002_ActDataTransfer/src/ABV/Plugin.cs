@@ -314,6 +314,7 @@ namespace ABV
 
 
 			_application.ViewLoaded-=new ViewEventHandler(this.OnViewLoaded);
+			_application.ActFramework.PickLists.PickListChanged-=new System.EventHandler(this.OnPickListChanged);
 			CommandBarHelper.Shutdown();
 		}//end sub
 
@@ -577,20 +578,21 @@ namespace ABV
             {
                 if (CommandBarHelper.GetControlFieldDescriptor(control) == null) return;
                 if (control.ContextMenu == null) return;
-                if (control.ContextMenu.MenuItems.Contains(this.FieldMenuItem)) return;
+                foreach (MenuItem menuItem in control.ContextMenu.MenuItems) if (menuItem.Text == this.FieldMenuItem.Text) return;
+                MenuItem fieldMenuItem = this.FieldMenuItem.CloneMenu(), clearFieldMenuItem = this.ClearFieldMenuItem.CloneMenu();
 
-                control.ContextMenu.MenuItems.Add(this.ActionMenuItem);
-                control.ContextMenu.MenuItems.Add(this.FieldMenuItem);
-                control.ContextMenu.MenuItems.Add(this.ClearFieldMenuItem);
-                control.ContextMenu.MenuItems.Add(this.ListMenuItem);
+                control.ContextMenu.MenuItems.Add(this.ActionMenuItem.CloneMenu());
+                control.ContextMenu.MenuItems.Add(fieldMenuItem);
+                control.ContextMenu.MenuItems.Add(clearFieldMenuItem);
+                control.ContextMenu.MenuItems.Add(this.ListMenuItem.CloneMenu());
 
                 Act.Shared.Windows.Forms.MenuImage menuImage = this.GetMenuImage();
                 if (menuImage != null)
                 {
                     int editImageIndex = menuImage.ImageList.Images.Add(this._editFieldIcon, Color.Black);
-                    menuImage.SetMenuImage(this.FieldMenuItem, editImageIndex.ToString());
+                    menuImage.SetMenuImage(fieldMenuItem, editImageIndex.ToString());
                     int switchImageIndex = menuImage.ImageList.Images.Add(this._switchFieldIcon, Color.Black);
-                    menuImage.SetMenuImage(this.ClearFieldMenuItem, switchImageIndex.ToString());
+                    menuImage.SetMenuImage(clearFieldMenuItem, switchImageIndex.ToString());
                 }
                 control.Refresh();
             }
