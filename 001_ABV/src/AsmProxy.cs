@@ -99,6 +99,7 @@ namespace ABV
                         System.Windows.Forms.MessageBox.Show(e.ToString());
                     }
                 }
+            AppDomain.CurrentDomain.AssemblyResolve -= OnAsmResolve;
         }
 
         private System.Reflection.Assembly OnAsmResolve(object sender, ResolveEventArgs args)
