@@ -215,6 +215,13 @@ public class JobTests
                 Assert.Equal(new[] { "Update", "Edit Field Content", "Switch Field", "Edit Field Properties" }, fields[0].ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
                 Assert.Equal(2, Private<Act.Shared.Windows.Forms.MenuImage>(host.App.CurrentView, "xe4a69f0d7d1c2167").ImageList.Images.Count);
                 Assert.Throws<SqliteException>(() => fields[0].ContextMenu.MenuItems[3].PerformClick());
+
+                // A field control with a context menu of its own gets the items too, and the shared menu keeps them.
+                Act.UI.ContactViews.ContactDetailView view = new Act.UI.ContactViews.ContactDetailView(host.App);
+                Control own = Dialogs.All(view).Last(c => !(c is Label));
+                own.ContextMenu = new ContextMenu();
+                host.App.ShowView(view);
+                Assert.All(new[] { Dialogs.All(view).First(c => !(c is Label)).ContextMenu, own.ContextMenu }, menu => Assert.Equal(4, menu.MenuItems.Count));
             }
         });
     }
@@ -244,9 +251,11 @@ public class JobTests
                 Assert.Equal(new[] { OptionsForm.MainTextColor, OptionsForm.MainBackColor }, new[] { sales.ForeColor, sales.BackColor });
                 Assert.Equal(new[] { OptionsForm.AlertTextColor, OptionsForm.AlertBackColor }, new[] { phone.ForeColor, phone.BackColor });
 
-                // Recomputing Sales fails in the hidden query, and reporting it in FormatErrorMessage's hidden replacements.
+                // Saving Phone fails in the hidden statement and says so; recomputing Sales fails in the hidden query,
+                // and reporting it in FormatErrorMessage's hidden replacements.
                 ArgumentException error = Assert.Throws<ArgumentException>(() => Field(host, "Phone").SetValue(host.App.ApplicationState.CurrentContact, "555-0199"));
                 Assert.Contains("ABV.Plugin.UpdateFormulaControl", error.StackTrace);
+                Assert.Contains(host.Dialogs.Seen, s => s.StartsWith("MessageBoxForm|" + CommandBarHelper.ApplicationTitle) && s.EndsWith("syntax error"));
 
                 Assert.Throws<SqliteException>(() => host.App.ActFramework.PickLists.AddItem(host.App.ActFramework.PickLists.GetPickList("Status"), "Partner"));
                 Assert.Empty(CommandBarHelper.Cache);
@@ -325,6 +334,10 @@ public class JobTests
                 Assert.Throws<Exception>(() => CommandBarHelper.FindContact(null));
                 Assert.Null(CommandBarHelper.FindContact(" "));
                 Assert.Null(CommandBarHelper.FindContact("Ann Smith"));
+                Assert.Throws<SqliteException>(() => CommandBarHelper.GetContactValue(host.App.ApplicationState.CurrentContact, "Sales"));
+                Assert.Null(CommandBarHelper.FindFieldValue(new System.Runtime.CompilerServices.StrongBox<object>(), "Sales", 2));
+                host.App.ApplicationState.GetType().GetProperty("CurrentGroup").SetValue(host.App.ApplicationState, null);
+                Assert.Throws<ArgumentException>(() => CommandBarHelper.LoadCachedValue("[Members] + 1", RecordType.Group));
                 Assert.Equal(new[] { "a", "c" }, CommandBarHelper.ExceptTrimmedStrings(new[] { " a ", "b", "c " }, new[] { "b" }));
                 Assert.Equal(System.Data.DbType.Int32, CommandBarHelper.GetDbType((short)1));
                 Assert.Equal(System.Data.DbType.Date, CommandBarHelper.GetDbType(DateTime.Now));

@@ -86,14 +86,16 @@ public class RuleTests
                 Assert.Equal(new DateTime(2024, 2, 29), birthday.GetValue(contact));
                 Assert.Equal(true, contacts["Active"].GetValue(contact));
                 Assert.Equal(42, visits.GetValue(contact));
-                Assert.Empty(host.Dialogs.Seen.Skip(1));
+                // Each change is also saved through a hidden statement, which fails and says so; no value was reported.
+                Assert.Equal(4, host.Dialogs.Seen.Count(s => s.EndsWith("syntax error")));
+                Assert.DoesNotContain(host.Dialogs.Seen, s => s.EndsWith(" , SS"));
 
                 CommandBarHelper.SetFieldValue(contacts["Active"], contact, "maybe");
                 Assert.Equal("maybe", contacts["Active"].GetValue(contact));
                 // A text field's maximum length is read through a hidden property name, so it is reported and kept.
                 CommandBarHelper.SetFieldValue(contacts["Phone"], contact, 5550100);
                 Assert.Equal(5550100, contacts["Phone"].GetValue(contact));
-                Assert.Equal(2, host.Dialogs.Seen.Count(s => s.StartsWith("MessageBoxForm|")));
+                Assert.Equal(2, host.Dialogs.Seen.Count(s => s.StartsWith("MessageBoxForm|") && s.EndsWith(" , SS")));
                 CommandBarHelper.SetFieldValue(contacts["Sales"], contact, null);
                 Assert.Null(contacts["Sales"].GetValue(contact));
             }
@@ -138,6 +140,26 @@ public class RuleTests
         Assert.True(stored.Length < formula.Length / 10);
         Assert.Equal(formula, StringHelper.Decode(stored));
         Assert.Equal("[Sales] * 2", StringHelper.Decode("[Sales] * 2"));
+
+        // A text that stays long once encoded goes to a file beside the library (the separators of its name are hidden).
+        Ui.Run(() =>
+        {
+            using (Host host = new Host())
+            {
+                host.ShowContactList();
+                MutableEntityFieldDescriptor sales = host.App.ActFramework.Contacts.Descriptors.First(d => d.DisplayName == "Sales");
+                string file = Path.GetDirectoryName(typeof(CommandBarHelper).Assembly.Location) + "SalesContact";
+                Func<string> random = () => string.Concat(Enumerable.Range(0, 400).Select(i => Guid.NewGuid().ToString("N")));
+                string second = random();
+                try
+                {
+                    CommandBarHelper.StoreState(sales, new PromptOption(random(), true), RecordType.Contact, false, CommandBarHelper.SaveTarget.DefinitionOnly);
+                    CommandBarHelper.StoreState(sales, new PromptOption(second, true), RecordType.Contact, false, CommandBarHelper.SaveTarget.DefinitionOnly);
+                    Assert.Equal(second, File.ReadAllText(file));
+                }
+                finally { File.Delete(file); }
+            }
+        });
     }
 
     [Fact]
@@ -276,6 +298,47 @@ public class RuleTests
                 Assert.Equal("2", box.Text);
                 box.Text = "4";
                 Assert.False(box.CanRedo);
+            }
+        });
+    }
+
+    sealed class KeyBox : PasteAwareRichTextBox
+    {
+        public void Send(int message, Keys key)
+        {
+            Message m = Message.Create(Handle, message, (IntPtr)(int)key, IntPtr.Zero);
+            WndProc(ref m);
+        }
+    }
+
+    [Fact]
+    public void FormulaBoxPastesOnlyWhileCtrlIsHeldAndItsEditMenuServesAnyTextBox()
+    {
+        Ui.Run(() =>
+        {
+            using (Form form = new Form())
+            {
+                KeyBox box = new KeyBox();
+                TextBox other = new TextBox { Top = 100 };
+                form.Controls.Add(box);
+                form.Controls.Add(other);
+                form.Show();
+                Clipboard.Clear();
+                box.Send(NativeMethods.WmPaste, Keys.None);
+                Clipboard.SetText("[Sales]");
+                box.Focus();
+                box.Send(NativeMethods.WmKeyDown, Keys.ControlKey);
+                box.Send(NativeMethods.WmKeyDown, Keys.V);
+                Assert.Equal("[Sales]", box.Text);
+                other.Focus();
+                box.Focus();
+                box.Send(NativeMethods.WmKeyDown, Keys.V);
+                Assert.Equal("[Sales]", box.Text);
+
+                CommandContextMenu menu = new CommandContextMenu { Command = other };
+                TextEditMenu.AttachEditMenu(menu);
+                typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, new object[] { EventArgs.Empty });
+                Assert.Equal(new[] { other.CanUndo, false }, new[] { menu.MenuItems[0].Enabled, menu.MenuItems[1].Enabled });
             }
         });
     }
