@@ -170,8 +170,8 @@ public class RuleTests
             using (Host host = new Host())
             {
                 EmbeddedResourceProcessor.ProcessContent("CREATE TABLE First (A TEXT)\nGO\n\n  go  \nCREATE TABLE Second (B TEXT);\nINSERT INTO Second VALUES ('x')\nGo\n");
-                Assert.Equal("First,Second", CommandBarHelper.ExecuteScalar2("SELECT group_concat(name) FROM (SELECT name FROM sqlite_master WHERE name IN ('First', 'Second') ORDER BY name)"));
-                Assert.Equal("x", CommandBarHelper.ExecuteScalar2("SELECT B FROM Second"));
+                Assert.Equal("First,Second", CommandBarHelper.ExecuteScalar("SELECT group_concat(name) FROM (SELECT name FROM sqlite_master WHERE name IN ('First', 'Second') ORDER BY name)"));
+                Assert.Equal("x", CommandBarHelper.ExecuteScalar("SELECT B FROM Second"));
                 Assert.Throws<SqliteException>(() => EmbeddedResourceProcessor.ProcessContent("CREATE TABLE First (A TEXT)\nGO"));
             }
         });
@@ -228,7 +228,7 @@ public class RuleTests
                 DialogResult second = CommandBarHelper.ShowConfirmDialog("overwrite", "Overwrite the formula?", MessageBoxButtons.YesNoCancel, "remember");
                 Assert.Equal(first, second);
                 Assert.Single(host.Dialogs.Seen.Skip(1));
-                CacheRegistry.ClearPageTexts();
+                CacheRegistry.ClearRememberedAnswers();
                 CommandBarHelper.ShowConfirmDialog("overwrite", "Overwrite the formula?", MessageBoxButtons.YesNoCancel, "remember");
                 Assert.Equal(2, host.Dialogs.Seen.Skip(1).Count());
             }

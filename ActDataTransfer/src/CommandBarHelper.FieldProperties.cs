@@ -52,19 +52,18 @@ namespace Act.DataTransfer
 			string updateSql = string.Format(string.Intern(StringDecoder.DecodeString("",395574451)) + propertyName + string.Intern(StringDecoder.DecodeString("",37043160)), value, GetTableName(field), GetColumnName(field));
 			try
 			{
-				ExecuteNonQuery2(addColumnSql);
+				ExecuteNonQuery(addColumnSql);
 			}
 			catch(Exception ex)
 			{
-				while(ex.Message.IndexOf(string.Intern(StringDecoder.DecodeString("",841657917))) == -1)
+				if(ex.Message.IndexOf(string.Intern(StringDecoder.DecodeString("",841657917))) == -1)
 				{
 					ShowInfoDialog(ex.ToString());
-					break;
 				}
 			}
 			try
 			{
-				ExecuteNonQuery2(updateSql);
+				ExecuteNonQuery(updateSql);
 			}
 			catch(Exception ex)
 			{
@@ -85,8 +84,8 @@ namespace Act.DataTransfer
 				string query = string.Format(string.Intern(
 					StringDecoder.DecodeString("",998157057)) + propertyName + string.Intern(StringDecoder.DecodeString("",869284488)),
 					GetTableName(field), GetColumnName(field));
-				object result = ExecuteScalar2(query);
-				while(result!=null)
+				object result = ExecuteScalar(query);
+				if(result!=null)
 				{
 					return result.ToString().Trim();
 				}
@@ -217,10 +216,9 @@ namespace Act.DataTransfer
 			Cursor.Current = Cursors.WaitCursor;
 			SaveCurrentView();
 			ApplyRecordValues(recordType, target, force);
-			while(refreshView)
+			if(refreshView)
 			{
 				RefreshCurrentView();
-				break;
 			}
 			Cursor.Current = Cursors.Default;
 		}
@@ -302,10 +300,9 @@ namespace Act.DataTransfer
 				dialog.Title = title;
 				dialog.Filter = filter;
 
-				while(initialDirectory != null)
+				if(initialDirectory != null)
 				{
 					dialog.InitialDirectory = initialDirectory;
-					break;
 				}
 				if(dialog.ShowDialog() == DialogResult.OK)
 					return dialog.FileName;
@@ -318,10 +315,9 @@ namespace Act.DataTransfer
 			dialog.RestoreDirectory = true;
 			dialog.Title = title;
 			dialog.Filter = filter;
-			while(fileName != null)
+			if(fileName != null)
 			{
 				dialog.FileName = fileName;
-				break;
 			}
 			using(dialog)
 				if(dialog.ShowDialog() == DialogResult.OK)

@@ -85,7 +85,7 @@ namespace Act.DataTransfer
 		#endregion
 
 
-		#region Lookup Mehtods
+		#region Lookup Methods
 
 		public static object GetContactValue(Contact contact, string fieldName)
 		{
@@ -110,7 +110,7 @@ namespace Act.DataTransfer
 				else
 				{
 					query = query + string.Intern(StringDecoder.DecodeString("", 1771808391)) + recordId.ToString() + string.Intern(StringDecoder.DecodeString("", 1644434847));
-					object result = CommandBarHelper.ExecuteScalar2(query);
+					object result = CommandBarHelper.ExecuteScalar(query);
 					return result;
 				}
 			}
@@ -133,7 +133,7 @@ namespace Act.DataTransfer
 		public static MutableEntityFieldDescriptor GetFieldDescriptor(string fieldName, RecordType recordType)
 		{
 			MutableEntityFieldDescriptor descriptor = CommandBarHelper.FindFieldDescriptor(fieldName, CommandBarHelper.GetFieldDescriptors(recordType));
-			while (descriptor == null)
+			if (descriptor == null)
 				throw new Exception(recordType.ToString() + string.Intern(StringDecoder.DecodeString("", 212352710)) + fieldName + string.Intern(StringDecoder.DecodeString("", 1367644468)));
 			return descriptor;
 		}
@@ -226,7 +226,7 @@ namespace Act.DataTransfer
 		#endregion ActFramework Methods
 
 
-		#region Database Mehtods
+		#region Database Methods
 
 		public static ActDbConnection GetConnection()
 		{
@@ -261,7 +261,7 @@ namespace Act.DataTransfer
 		{
 			lock (connectionLock)
 			{
-				while (cachedConnection == null)
+				if (cachedConnection == null)
 				{
 					ReflectionPermission permission = new ReflectionPermission(ReflectionPermissionFlag.AllFlags);
 					permission.Assert();
@@ -270,7 +270,7 @@ namespace Act.DataTransfer
 					cachedConnection = new ActDbConnection(loader.ConnectionString);
 					cachedConnection.Open();
 				}
-				while (cachedConnection.State != ConnectionState.Open)
+				if (cachedConnection.State != ConnectionState.Open)
 				{
 					ReflectionPermission permission = new ReflectionPermission(ReflectionPermissionFlag.AllFlags);
 					permission.Assert();
@@ -291,32 +291,32 @@ namespace Act.DataTransfer
 			return command;
 		}
 
-		public static int ExecuteNonQuery2(string commandText)
+		public static int ExecuteNonQuery(string commandText)
 		{
 			lock (CommandLock)
 				using (ActDbCommand command = CreateCommand(commandText))
 					return command.ExecuteNonQuery();
 		}
 
-		public static int ExecuteNonQuery3(ActDbCommand command)
+		public static int ExecuteNonQuery(ActDbCommand command)
 		{
 			lock (CommandLock)
 				return command.ExecuteNonQuery();
 		}
 
-		public static object ExecuteScalar2(string commandText)
+		public static object ExecuteScalar(string commandText)
 		{
 			lock (CommandLock)
 				using (ActDbCommand command = CreateCommand(commandText))
 					return command.ExecuteScalar();
 		}
 
-		public static IDataReader ExecuteReader2(string commandText)
+		public static IDataReader ExecuteReader(string commandText)
 		{
 			return CreateCommand(commandText).ExecuteReader(CommandBehavior.SingleResult);
 		}
 
-		#endregion Database Mehtods
+		#endregion Database Methods
 
 
 		#region Macrolevel data retrieving methods
@@ -366,7 +366,7 @@ namespace Act.DataTransfer
 
 		public static object GetFieldValue(Contact contact, MutableEntityFieldDescriptor descriptor, bool throwIfMissing)
 		{
-			object value = ((MutableEntity)contact).Fields[GetFullFieldName(descriptor), true];
+			object value = contact.Fields[GetFullFieldName(descriptor), true];
 			if (value == null && throwIfMissing)
 				throw new Exception(descriptor.Name + string.Intern(StringDecoder.DecodeString("", 573498095)));
 			return value;
@@ -388,7 +388,7 @@ namespace Act.DataTransfer
 		public static PickList GetPickList(string pickListName)
 		{
 			PickList pickList = Application.ActFramework.PickLists.GetPickList(pickListName);
-			while (pickList == null)
+			if (pickList == null)
 				throw new Exception(string.Intern(StringDecoder.DecodeString("", 2053240440)) + pickListName + string.Intern(StringDecoder.DecodeString("", 1522123034)));
 			return pickList;
 		}
@@ -396,7 +396,7 @@ namespace Act.DataTransfer
 		#endregion Pick List Access Methods
 
 
-		#region Text Manipulation Methodls
+		#region Text Manipulation Methods
 
 		public static string ToTitleCase(String text)
 		{
@@ -405,7 +405,7 @@ namespace Act.DataTransfer
 		}
 
 
-		#endregion Text Manipulation Methodls
+		#endregion Text Manipulation Methods
 
 
 		#region Date Time Methods

@@ -11,18 +11,18 @@ namespace Act.DataTransfer
         #region -[private variables]-
 
         private const string _GoRegexString = @"^\s*(g|G)(o|O)\s*$";
-        private const string _SplitStringRegex = @"\S+";
+        private const string _NonBlankRegexString = @"\S+";
 
         private static void Execute(string script)
         {
             string[] scripts;
             var splitter = new Regex(_GoRegexString, RegexOptions.Multiline | RegexOptions.ExplicitCapture);
-            var validator = new Regex(_SplitStringRegex, RegexOptions.ExplicitCapture);
+            var validator = new Regex(_NonBlankRegexString, RegexOptions.ExplicitCapture);
 
             scripts = splitter.Split(script);
             foreach (string sqlString in scripts){
                 if (validator.IsMatch(sqlString)){
-                    CommandBarHelper.ExecuteNonQuery2(sqlString);
+                    CommandBarHelper.ExecuteNonQuery(sqlString);
                 }
             }
         }

@@ -383,22 +383,20 @@ namespace Act.DataTransfer
 		{
 			ColorDialog colorDialog = new ColorDialog();
 			colorDialog.Color = mainTextColorLabel.BackColor;
-			while(colorDialog.ShowDialog() == DialogResult.OK)
+			if(colorDialog.ShowDialog() == DialogResult.OK)
 			{
 				mainTextColorLabel.BackColor = colorDialog.Color;
 				mainPreviewLabel.ForeColor = colorDialog.Color;
-				break;
 			}
 		}
 		private void mainBackColorButton_Click(object sender, System.EventArgs e)
 		{
 			ColorDialog colorDialog = new ColorDialog();
 			colorDialog.Color = mainBackColorLabel.BackColor;
-			while(colorDialog.ShowDialog() == DialogResult.OK)
+			if(colorDialog.ShowDialog() == DialogResult.OK)
 			{
 				mainBackColorLabel.BackColor = colorDialog.Color;
 				mainPreviewLabel.BackColor = colorDialog.Color;
-				break;
 			}
 		}
 
