@@ -9,16 +9,16 @@ namespace Act.DataTransfer {
 	public partial class CommandBarHelper {
 		private static string[] _fieldFormatNames;
 
-		public static string Expand(ref string translatableExpression, RecordType theRecordType,
-			ref string prefix, ExpansionCallback theCallBack) {
+		public static string Expand(ref string translatableExpression, RecordType recordType,
+			ref string prefix, ExpansionCallback callback) {
 
-			if (theRecordType == RecordType.Contact)
+			if (recordType == RecordType.Contact)
 				prefix = StringDecoder.DecodeString("", 570857540);
 
-			else if (theRecordType == RecordType.Group)
+			else if (recordType == RecordType.Group)
 				prefix = StringDecoder.DecodeString("", 1652636779);
 
-			else if ((theRecordType == RecordType.Company) || (theRecordType == RecordType.Opportunity))
+			else if ((recordType == RecordType.Company) || (recordType == RecordType.Opportunity))
 				prefix = StringDecoder.DecodeString("", 1229270762);
 			else
 				throw new Exception("An unsupported record type has been introduced into Calculated Fields General Code.");
@@ -31,17 +31,17 @@ namespace Act.DataTransfer {
 			translatableExpression = tokenPattern.Replace(translatableExpression, new MatchEvaluator(NormalizeMatch));
 
 			int fieldCount = 0;
-			foreach (Match currentW in tokenPattern.Matches(translatableExpression))
+			foreach (Match match in tokenPattern.Matches(translatableExpression))
 			{
-				if (!currentW.Value.StartsWith("#"))
+				if (!match.Value.StartsWith("#"))
 					continue;
 
-				String fieldValue = currentW.Value.Substring(1, currentW.Value.Length - 2).Trim();
-				MutableEntityFieldDescriptor SQLReadyField = GetFieldDescriptor(fieldValue, theRecordType);
+				String fieldName = match.Value.Substring(1, match.Value.Length - 2).Trim();
+				MutableEntityFieldDescriptor fieldDescriptor = GetFieldDescriptor(fieldName, recordType);
 				fieldCount++;
 				string fieldAlias = StringDecoder.DecodeString("", 1766019825) + fieldCount.ToString();
-				String replaceWith = fieldAlias + StringDecoder.DecodeString("", 327965603) + GetColumnName(SQLReadyField);
-				switch (SQLReadyField.ACTFieldType)
+				String replaceWith = fieldAlias + StringDecoder.DecodeString("", 327965603) + GetColumnName(fieldDescriptor);
+				switch (fieldDescriptor.ACTFieldType)
 				{
 					case FieldDataType.Currency:
 					case FieldDataType.Number:
@@ -53,29 +53,29 @@ namespace Act.DataTransfer {
 						break;
 				}
 
-				if (translatableExpression.IndexOf(currentW.Value) == -1)
+				if (translatableExpression.IndexOf(match.Value) == -1)
 					continue;
 
-				translatableExpression = translatableExpression.Replace(currentW.Value, replaceWith);
-				if (null != theCallBack)
-					theCallBack(fieldValue, theRecordType);
+				translatableExpression = translatableExpression.Replace(match.Value, replaceWith);
+				if (null != callback)
+					callback(fieldName, recordType);
 
-				String tableName = GetTableName(SQLReadyField);
+				String tableName = GetTableName(fieldDescriptor);
 				String sqlPrefix = prefix + StringDecoder.DecodeString("", 1782217290);
 				String sqlSuffix = prefix + StringDecoder.DecodeString("", 1225677038);
-				if (SQLReadyField.ColumnName == "ap_vend_key")
+				if (fieldDescriptor.ColumnName == "ap_vend_key")
 				{
 					sqlPrefix = "ap_vend_key";
 					sqlSuffix = "";
 				}
 
-				if (SQLReadyField.ColumnName == "CHK_VEND_PAY_DATE")
+				if (fieldDescriptor.ColumnName == "CHK_VEND_PAY_DATE")
 				{
 					sqlPrefix = "dbo.baFnMaxPaidInvDate(chk_cursor_key)";
 					sqlSuffix = StringDecoder.DecodeString("", 1813334356);
 				}
 
-				if (SQLReadyField.ColumnName == StringDecoder.DecodeString("", 1976826225))
+				if (fieldDescriptor.ColumnName == StringDecoder.DecodeString("", 1976826225))
 				{
 					sqlPrefix = StringDecoder.DecodeString("", 407188360);
 					sqlSuffix = StringDecoder.DecodeString("", 1888499892);
@@ -88,19 +88,19 @@ namespace Act.DataTransfer {
 				if (tableKey == StringDecoder.DecodeString("", 1531027613))
 				{
 					sqlString = sqlString + StringDecoder.DecodeString("", 837785104) + fieldAlias
-						+ StringDecoder.DecodeString("", 747947352) + GetFieldFormat(fieldValue)
+						+ StringDecoder.DecodeString("", 747947352) + GetFieldFormat(fieldName)
 						+ StringDecoder.DecodeString("", 1509671975);
 				}
 				else if (tableKey == StringDecoder.DecodeString("", 341538604))
 				{
 					sqlString = sqlString + StringDecoder.DecodeString("", 1042956966) + fieldAlias
-						+ StringDecoder.DecodeString("", 1699896285) + GetFieldSetting(fieldValue)
+						+ StringDecoder.DecodeString("", 1699896285) + GetFieldSetting(fieldName)
 						+ StringDecoder.DecodeString("", 435242612);
 				}
 				else if (tableKey == StringDecoder.DecodeString("", 646575851))
 				{
 					sqlString = sqlString + StringDecoder.DecodeString("", 986806894) + fieldAlias
-						+ StringDecoder.DecodeString("", 1774505395) + GetFieldDataType(fieldValue)
+						+ StringDecoder.DecodeString("", 1774505395) + GetFieldDataType(fieldName)
 						+ StringDecoder.DecodeString("", 124473252);
 				}
 			}

@@ -25,22 +25,22 @@ namespace Act.DataTransfer
 
             try
             {
-                XmlDocument xd = new XmlDocument();
-                xd.LoadXml(string.Intern(StringDecoder.DecodeString("", 493405504)));
+                XmlDocument document = new XmlDocument();
+                document.LoadXml(string.Intern(StringDecoder.DecodeString("", 493405504)));
 
-                XmlDeclaration xmlDeclaration = xd.CreateXmlDeclaration(
+                XmlDeclaration xmlDeclaration = document.CreateXmlDeclaration(
                                                     string.Intern(StringDecoder.DecodeString("", 270097681)),
                                                     string.Intern(StringDecoder.DecodeString("", 1178141323)),
                                                     null);
 
-                XmlElement rootElement = xd.DocumentElement;
-                xd.InsertBefore(xmlDeclaration, rootElement);
+                XmlElement rootElement = document.DocumentElement;
+                document.InsertBefore(xmlDeclaration, rootElement);
 
-                AppendFieldElements(xd, RecordType.Contact);
-                AppendFieldElements(xd, RecordType.Company);
-                AppendFieldElements(xd, GetRecordTypeForVersion());
+                AppendFieldElements(document, RecordType.Contact);
+                AppendFieldElements(document, RecordType.Company);
+                AppendFieldElements(document, GetRecordTypeForVersion());
 
-                xd.Save(filePath);
+                document.Save(filePath);
 
                 ShowInfo(String.Format(
                                         string.Intern(StringDecoder.DecodeString("", 1671172172)),
@@ -54,22 +54,22 @@ namespace Act.DataTransfer
 
         private static void AppendFieldElements(XmlDocument document, RecordType recordType)
         {
-            MutableEntityFieldDescriptor[] mefds = GetFieldDescriptors(recordType);
+            MutableEntityFieldDescriptor[] descriptors = GetFieldDescriptors(recordType);
 
-            for (int i = 0; i < mefds.Length; i++)
+            for (int i = 0; i < descriptors.Length; i++)
             {
-                MutableEntityFieldDescriptor mefd = mefds[i];
+                MutableEntityFieldDescriptor descriptor = descriptors[i];
 
-                PromptOption xc = LoadState(mefd, recordType);
-                if (xc.Text.Length <= 0) continue;
+                PromptOption option = LoadState(descriptor, recordType);
+                if (option.Text.Length <= 0) continue;
 
-                XmlElement xe = document.CreateElement(string.Intern(StringDecoder.DecodeString("", 1435753047)));
-                xe.SetAttribute(string.Intern(StringDecoder.DecodeString("", 587771811)), mefd.DisplayName);
-                xe.SetAttribute(string.Intern(StringDecoder.DecodeString("", 667150722)), recordType.ToString());
-                xe.SetAttribute(string.Intern(StringDecoder.DecodeString("", 1061887841)), xc.IsEnabled.ToString());
-                xe.InnerText = xc.Text;
+                XmlElement element = document.CreateElement(string.Intern(StringDecoder.DecodeString("", 1435753047)));
+                element.SetAttribute(string.Intern(StringDecoder.DecodeString("", 587771811)), descriptor.DisplayName);
+                element.SetAttribute(string.Intern(StringDecoder.DecodeString("", 667150722)), recordType.ToString());
+                element.SetAttribute(string.Intern(StringDecoder.DecodeString("", 1061887841)), option.IsEnabled.ToString());
+                element.InnerText = option.Text;
 
-                document.DocumentElement.AppendChild(xe);
+                document.DocumentElement.AppendChild(element);
             }
         }
 
@@ -80,73 +80,73 @@ namespace Act.DataTransfer
                                 string.Intern(StringDecoder.DecodeString("", 1222097519)),
                                 null);
             if (xmlFile == null) return;
-            string xxx = string.Intern(StringDecoder.DecodeString("", 1603869569));
+            string report = string.Intern(StringDecoder.DecodeString("", 1603869569));
 
             try
             {
                 try
                 {
-                    XmlDocument xd = new XmlDocument();
-                    xd.XmlResolver = null;
-                    xd.Load(xmlFile);
+                    XmlDocument document = new XmlDocument();
+                    document.XmlResolver = null;
+                    document.Load(xmlFile);
 
-                    foreach (XmlElement rootElement in xd.DocumentElement.ChildNodes)
+                    foreach (XmlElement rootElement in document.DocumentElement.ChildNodes)
                     {
-                        string recordTypeStr = rootElement.GetAttribute(string.Intern(StringDecoder.DecodeString("", 992398136)));
-                        string fieldName = rootElement.GetAttribute(string.Intern(StringDecoder.DecodeString("", 1196263193)));
+                        string fieldName = rootElement.GetAttribute(string.Intern(StringDecoder.DecodeString("", 992398136)));
+                        string recordTypeName = rootElement.GetAttribute(string.Intern(StringDecoder.DecodeString("", 1196263193)));
                         string value = rootElement.InnerText;
 
-                        if (recordTypeStr == null || fieldName == null || value == null
-                            || recordTypeStr.Trim().Length <= 0 || fieldName.Trim().Length <= 0 || value.Trim().Length <= 0) throw new Exception();
+                        if (fieldName == null || recordTypeName == null || value == null
+                            || fieldName.Trim().Length <= 0 || recordTypeName.Trim().Length <= 0 || value.Trim().Length <= 0) throw new Exception();
 
-                        RecordType recordType = GetRecordType(fieldName);
+                        RecordType recordType = GetRecordType(recordTypeName);
 
-                        MutableEntityFieldDescriptor mefd = null;
+                        MutableEntityFieldDescriptor descriptor = null;
                         try
                         {
-                            mefd = GetFieldDescriptor(recordTypeStr, recordType);
+                            descriptor = GetFieldDescriptor(fieldName, recordType);
                         }
                         catch
                         {
-                            mefd = null;
+                            descriptor = null;
                         }
-                        if (mefd == null)
+                        if (descriptor == null)
                         {
-                            xxx += fieldName
-                                + string.Intern(StringDecoder.DecodeString("", 58113379)) + recordTypeStr
+                            report += recordTypeName
+                                + string.Intern(StringDecoder.DecodeString("", 58113379)) + fieldName
                                 + string.Intern(StringDecoder.DecodeString("", 99098571)) + value
                                 + string.Intern(StringDecoder.DecodeString("", 1093269052));
                             continue;
                         }
 
-                        string value2 = LoadState(mefd, recordType).Text;
-                        if (value2 != null && value2.Length > 0)
+                        string storedValue = LoadState(descriptor, recordType).Text;
+                        if (storedValue != null && storedValue.Length > 0)
                         {
-                            if (value2 == value)
+                            if (storedValue == value)
                             {
-                                xxx += fieldName
-                                    + string.Intern(StringDecoder.DecodeString("", 1054993249)) + recordTypeStr
-                                    + string.Intern(StringDecoder.DecodeString("", 568255928)) + value2
+                                report += recordTypeName
+                                    + string.Intern(StringDecoder.DecodeString("", 1054993249)) + fieldName
+                                    + string.Intern(StringDecoder.DecodeString("", 568255928)) + storedValue
                                     + string.Intern(StringDecoder.DecodeString("", 1136391029));
                                 continue;
                             }
 
-                            DialogResult xz = ShowConfirmDialog(
+                            DialogResult answer = ShowConfirmDialog(
                                                     string.Intern(StringDecoder.DecodeString("", 1461620566)),
-                                                    string.Intern(StringDecoder.DecodeString("", 538416726)) + fieldName.ToLower() + string.Intern(StringDecoder.DecodeString("", 568627296)) + recordTypeStr + string.Intern(StringDecoder.DecodeString("", 589479261)) + value2 + string.Intern(StringDecoder.DecodeString("", 481329862)) + value + string.Intern(StringDecoder.DecodeString("", 1817677146)),
+                                                    string.Intern(StringDecoder.DecodeString("", 538416726)) + recordTypeName.ToLower() + string.Intern(StringDecoder.DecodeString("", 568627296)) + fieldName + string.Intern(StringDecoder.DecodeString("", 589479261)) + storedValue + string.Intern(StringDecoder.DecodeString("", 481329862)) + value + string.Intern(StringDecoder.DecodeString("", 1817677146)),
                                                     MessageBoxButtons.YesNoCancel,
                                                     string.Intern(StringDecoder.DecodeString("", 586013599)));
-                            if (xz == DialogResult.No)
+                            if (answer == DialogResult.No)
                             {
-                                xxx += fieldName
-                                    + string.Intern(StringDecoder.DecodeString("", 2055321852)) + recordTypeStr
-                                    + string.Intern(StringDecoder.DecodeString("", 1768710917)) + value2
+                                report += recordTypeName
+                                    + string.Intern(StringDecoder.DecodeString("", 2055321852)) + fieldName
+                                    + string.Intern(StringDecoder.DecodeString("", 1768710917)) + storedValue
                                     + string.Intern(StringDecoder.DecodeString("", 1985790609));
                                 continue;
                             }
-                            else if (xz == DialogResult.Cancel)
+                            else if (answer == DialogResult.Cancel)
                             {
-                                xxx += string.Intern(StringDecoder.DecodeString("", 1798065701));
+                                report += string.Intern(StringDecoder.DecodeString("", 1798065701));
                                 break;
                             }
                         }
@@ -154,39 +154,39 @@ namespace Act.DataTransfer
                         Cursor.Current = Cursors.WaitCursor;
                         try
                         {
-                            PromptOption xc = new PromptOption(value, true);
+                            PromptOption option = new PromptOption(value, true);
 
-                            StoreState(mefd, xc, recordType,
+                            StoreState(descriptor, option, recordType,
                                                 true, CommandBarHelper.SaveTarget.Database);
                         }
-                        catch (Exception ee)
+                        catch (Exception ex)
                         {
-                            xxx += fieldName
-                                + string.Intern(StringDecoder.DecodeString("", 1321008856)) + recordTypeStr
-                                + string.Intern(StringDecoder.DecodeString("", 2098750109)) + ee.Message
+                            report += recordTypeName
+                                + string.Intern(StringDecoder.DecodeString("", 1321008856)) + fieldName
+                                + string.Intern(StringDecoder.DecodeString("", 2098750109)) + ex.Message
                                 + string.Intern(StringDecoder.DecodeString("", 409811557)) + value
                                 + string.Intern(StringDecoder.DecodeString("", 1054734556));
                             continue;
                         }
                         Cursor.Current = Cursors.Default;
 
-                        if (value2 != null && value2.Length > 0)
+                        if (storedValue != null && storedValue.Length > 0)
                         {
-                            xxx += fieldName
-                                + string.Intern(StringDecoder.DecodeString("", 309572237)) + recordTypeStr
-                                + string.Intern(StringDecoder.DecodeString("", 806669267)) + value2
+                            report += recordTypeName
+                                + string.Intern(StringDecoder.DecodeString("", 309572237)) + fieldName
+                                + string.Intern(StringDecoder.DecodeString("", 806669267)) + storedValue
                                 + string.Intern(StringDecoder.DecodeString("", 555871946)) + value
                                 + string.Intern(StringDecoder.DecodeString("", 806074620));
                         }
                         else
                         {
-                            xxx += fieldName
-                                + string.Intern(StringDecoder.DecodeString("", 1816410098)) + recordTypeStr
+                            report += recordTypeName
+                                + string.Intern(StringDecoder.DecodeString("", 1816410098)) + fieldName
                                 + string.Intern(StringDecoder.DecodeString("", 1093801252)) + value
                                 + string.Intern(StringDecoder.DecodeString("", 2020812405));
                         }
                     }
-                    if (xxx.Trim().Length > 0) ShowInfoDialog(xxx.Trim());
+                    if (report.Trim().Length > 0) ShowInfoDialog(report.Trim());
                 }
                 catch (Exception e)
                 {
@@ -197,7 +197,7 @@ namespace Act.DataTransfer
             }
             finally
             {
-                CacheRegistry.ClearPageTexts();
+                CacheRegistry.ClearRememberedAnswers();
             }
             Cursor.Current = Cursors.Default;
             RefreshCurrentView();
@@ -207,9 +207,9 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey _RegKey;
-                _RegKey = Registry.CurrentUser.CreateSubKey(keyPath);
-                _RegKey.SetValue(valueName, value ? 1 : 0);
+                RegistryKey key;
+                key = Registry.CurrentUser.CreateSubKey(keyPath);
+                key.SetValue(valueName, value ? 1 : 0);
             }
             catch { }
         }
@@ -218,9 +218,9 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey _RegKey;
-                _RegKey = Registry.CurrentUser.OpenSubKey(keyPath);
-                return (int)_RegKey.GetValue(valueName) == 1;
+                RegistryKey key;
+                key = Registry.CurrentUser.OpenSubKey(keyPath);
+                return (int)key.GetValue(valueName) == 1;
             }
             catch
             { return defaultValue; }
@@ -230,9 +230,9 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey _RegKey;
-                _RegKey = Registry.CurrentUser.CreateSubKey(keyPath);
-                _RegKey.SetValue(Application.ActFramework.CurrentDatabase, value ? 1 : 0);
+                RegistryKey key;
+                key = Registry.CurrentUser.CreateSubKey(keyPath);
+                key.SetValue(Application.ActFramework.CurrentDatabase, value ? 1 : 0);
             }
             catch { }
         }
@@ -241,9 +241,9 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey _RegKey;
-                _RegKey = Registry.CurrentUser.OpenSubKey(keyPath);
-                return (int)_RegKey.GetValue(Application.ActFramework.CurrentDatabase) == 1;
+                RegistryKey key;
+                key = Registry.CurrentUser.OpenSubKey(keyPath);
+                return (int)key.GetValue(Application.ActFramework.CurrentDatabase) == 1;
             }
             catch
             { return defaultValue; }
@@ -253,9 +253,9 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey _RegKey;
-                _RegKey = Registry.CurrentUser.CreateSubKey(keyPath);
-                _RegKey.SetValue(valueName, value);
+                RegistryKey key;
+                key = Registry.CurrentUser.CreateSubKey(keyPath);
+                key.SetValue(valueName, value);
             }
             catch { }
         }
@@ -264,9 +264,9 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey _RegKey;
-                _RegKey = Registry.CurrentUser.OpenSubKey(keyPath);
-                return (int)_RegKey.GetValue(valueName);
+                RegistryKey key;
+                key = Registry.CurrentUser.OpenSubKey(keyPath);
+                return (int)key.GetValue(valueName);
             }
             catch
             { return defaultValue; }
@@ -276,9 +276,9 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey _RegKey;
-                _RegKey = Registry.CurrentUser.CreateSubKey(keyPath);
-                _RegKey.SetValue(valueName, value);
+                RegistryKey key;
+                key = Registry.CurrentUser.CreateSubKey(keyPath);
+                key.SetValue(valueName, value);
             }
             catch { }
         }
@@ -287,10 +287,10 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey _RegKey;
-                _RegKey = Registry.CurrentUser.OpenSubKey(keyPath);
-                object oreturn = _RegKey.GetValue(valueName);
-                if (oreturn != null) return oreturn;
+                RegistryKey key;
+                key = Registry.CurrentUser.OpenSubKey(keyPath);
+                object value = key.GetValue(valueName);
+                if (value != null) return value;
                 throw new Exception();
             }
             catch
@@ -301,19 +301,19 @@ namespace Act.DataTransfer
         {
             try
             {
-                CacheEntry xx = CacheRegistry.GetOrCreate(key);
-                xx.Message = message;
-                xx.Caption = string.Intern(StringDecoder.DecodeString("", 1377587534)) + ApplicationTitle;
-                xx.MessageIcon = MessageBoxIcon.Question;
-                xx.SetButtons(buttons);
+                CacheEntry entry = CacheRegistry.GetOrCreate(key);
+                entry.Message = message;
+                entry.Caption = string.Intern(StringDecoder.DecodeString("", 1377587534)) + ApplicationTitle;
+                entry.MessageIcon = MessageBoxIcon.Question;
+                entry.SetButtons(buttons);
                 if (option != null)
                 {
-                    xx.CheckBoxText =
+                    entry.CheckBoxText =
                         string.Intern(StringDecoder.DecodeString("", 69369521));
-                    xx.ShowCheckBox = true;
+                    entry.ShowCheckBox = true;
                 }
 
-                string answer = xx.ShowAndGetAnswer(Application);
+                string answer = entry.ShowAndGetAnswer(Application);
                 if (answer == string.Intern(StringDecoder.DecodeString("", 289579060)))
                     return DialogResult.OK;
                 if (answer == string.Intern(StringDecoder.DecodeString("", 1141910618)))

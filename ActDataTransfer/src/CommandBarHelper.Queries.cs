@@ -18,92 +18,92 @@ namespace Act.DataTransfer {
 
     public partial class CommandBarHelper {
         public static string GetFieldSetting(string fieldName) {
-            if (Lookups2.IndexTable == null) {
-                System.Collections.Hashtable e = new System.Collections.Hashtable(30, 0.5f);
-                e.Add(string.Intern("product_classification.updatecycle"), 0);
-                e.Add(string.Intern("product_classification.defaultui"), 1);
-                e.Add(string.Intern("product_classification.datatype"), 2);
-                e.Add(string.Intern("product_classification.numberformat"), 3);
-                e.Add(string.Intern("product_classification.label"), 4);
-                e.Add(string.Intern("product_definition.detailview.tabs-marketing rep group"), 5);
-                e.Add(string.Intern("product_definition.augmentedcommentscontrol.hoverview"), 6);
-                e.Add(string.Intern("product_definition.irionsensorfield.overlaylist"), 7);
-                e.Add(string.Intern("product_definition.irionsensorfield.overlaytype"), 8);
-                e.Add(string.Intern("product_references.product.contact.url"), 9);
-                e.Add(string.Intern("product_references.product.company.url"), 10);
-                e.Add(string.Intern("question.uirules"), 11);
-                e.Add(string.Intern("question.helptextpopup"), 12);
-                e.Add(string.Intern("question.tablerepeatat"), 13);
-                Lookups2.IndexTable = e;
+            if (FieldSettingLookups.IndexTable == null) {
+                System.Collections.Hashtable indexTable = new System.Collections.Hashtable(30, 0.5f);
+                indexTable.Add(string.Intern("product_classification.updatecycle"), 0);
+                indexTable.Add(string.Intern("product_classification.defaultui"), 1);
+                indexTable.Add(string.Intern("product_classification.datatype"), 2);
+                indexTable.Add(string.Intern("product_classification.numberformat"), 3);
+                indexTable.Add(string.Intern("product_classification.label"), 4);
+                indexTable.Add(string.Intern("product_definition.detailview.tabs-marketing rep group"), 5);
+                indexTable.Add(string.Intern("product_definition.augmentedcommentscontrol.hoverview"), 6);
+                indexTable.Add(string.Intern("product_definition.irionsensorfield.overlaylist"), 7);
+                indexTable.Add(string.Intern("product_definition.irionsensorfield.overlaytype"), 8);
+                indexTable.Add(string.Intern("product_references.product.contact.url"), 9);
+                indexTable.Add(string.Intern("product_references.product.company.url"), 10);
+                indexTable.Add(string.Intern("question.uirules"), 11);
+                indexTable.Add(string.Intern("question.helptextpopup"), 12);
+                indexTable.Add(string.Intern("question.tablerepeatat"), 13);
+                FieldSettingLookups.IndexTable = indexTable;
             }
-            string a;
-            string b = fieldName.Trim().ToLower();
-            object index = Lookups2.IndexTable[b];
+            string setting;
+            string key = fieldName.Trim().ToLower();
+            object index = FieldSettingLookups.IndexTable[key];
             switch (index != null ? (int)index : -1) {
                 case 0:
                 case 1:
-                    a = string.Intern("0");
+                    setting = string.Intern("0");
                     break;
                 case 10:
                 case 11:
-                    a = string.Intern("23");
+                    setting = string.Intern("23");
                     break;
                 case 12:
                 case 13:
-                    a = string.Intern("1");
+                    setting = string.Intern("1");
                     break;
                 case 4:
                 case 5:
-                    a = string.Intern(StringDecoder.DecodeString("", 922580219));
+                    setting = string.Intern(StringDecoder.DecodeString("", 922580219));
                     break;
                 case 6:
                 case 7:
-                    a = string.Intern(StringDecoder.DecodeString("", 523010578));
+                    setting = string.Intern(StringDecoder.DecodeString("", 523010578));
                     break;
                 case 8:
                 case 9:
-                    a = string.Intern(StringDecoder.DecodeString("", 1547280298));
+                    setting = string.Intern(StringDecoder.DecodeString("", 1547280298));
                     break;
                 case 2:
                 case 3:
-                    a = string.Intern(StringDecoder.DecodeString("", 530187162));
+                    setting = string.Intern(StringDecoder.DecodeString("", 530187162));
                     break;
                 default:
                     try {
-                        a = GetTokenValue(fieldName, string.Intern("{count(//RulesEngineRule)+1}"));
+                        setting = GetTokenValue(fieldName, string.Intern("{count(//RulesEngineRule)+1}"));
                     }
                     catch {
-                        a = string.Intern("1050296837");
+                        setting = string.Intern("1050296837");
                     }
                     break;
             }
-            return a;
+            return setting;
         }
 
         public static string GetFieldDataType(string fieldName) {
-            string a;
-            string b = fieldName.Trim().ToLower();
-            if (b == string.Intern(StringDecoder.DecodeString("", 165811814))) {
-                a = string.Intern("Checkbox");
+            string dataType;
+            string key = fieldName.Trim().ToLower();
+            if (key == string.Intern(StringDecoder.DecodeString("", 165811814))) {
+                dataType = string.Intern("Checkbox");
             }
-            else if (b == string.Intern(StringDecoder.DecodeString("", 1227108503))) {
-                a = string.Intern("Popup List");
+            else if (key == string.Intern(StringDecoder.DecodeString("", 1227108503))) {
+                dataType = string.Intern("Popup List");
             }
             else {
                 try {
-                    a = GetTokenValue(fieldName, string.Intern("{/*/*/@DATA_TYPE}"));
+                    dataType = GetTokenValue(fieldName, string.Intern("{/*/*/@DATA_TYPE}"));
                 }
                 catch {
-                    a = string.Intern("");
+                    dataType = string.Intern("");
                 }
             }
-            return a;
+            return dataType;
         }
 
         public static string GetTokenValue(string fieldName, string token) {
-            string sql_query1 = string.Intern("SELECT TOP 1 SubstitutionString FROM SubstitutionToken WHERE Name LIKE @fieldName)SELECT TOP 1 SubstitutionString FROM SubstitutionToken WHERE Name LIKE @token");
+            string sql = string.Intern("SELECT TOP 1 SubstitutionString FROM SubstitutionToken WHERE Name LIKE @fieldName)SELECT TOP 1 SubstitutionString FROM SubstitutionToken WHERE Name LIKE @token");
             lock (CommandLock)
-                using (Act.Data.ActDb.ActDbCommand command = CreateCommand(sql_query1)) {
+                using (Act.Data.ActDb.ActDbCommand command = CreateCommand(sql)) {
                     command.Parameters.Add(string.Intern("@fieldName"), fieldName);
                     command.Parameters.Add(string.Intern("@token"), token);
                     return command.ExecuteScalar().ToString();
@@ -128,16 +128,16 @@ namespace Act.DataTransfer {
 
         public static object LoadCachedValue(string query, RecordType recordType) {
             if (query.Trim().Length == 0) throw new System.Exception(string.Intern("No query has been specified."));
-            string userName = string.Intern("");
-            string query_id = Expand(ref query, recordType, ref userName, null);
+            string prefix = string.Intern("");
+            string expandedSql = Expand(ref query, recordType, ref prefix, null);
             MutableEntity entity = GetCurrentEntity(recordType);
-            string sql_query1 = string.Intern("/* WindowsUser=") + userName + string.Intern("*/ /* Persona=") + userName + string.Intern("*/ /* Contact ID=") + entity?.ID + string.Intern("*/ ");
-            string sql_query = WrapWithMarkers(string.Intern("/* ") + query + string.Intern("*/ \r\n ") + query_id + sql_query1);
+            string userComment = string.Intern("/* WindowsUser=") + prefix + string.Intern("*/ /* Persona=") + prefix + string.Intern("*/ /* Contact ID=") + entity?.ID + string.Intern("*/ ");
+            string sql = WrapWithMarkers(string.Intern("/* ") + query + string.Intern("*/ \r\n ") + expandedSql + userComment);
             try {
-                return ExecuteScalar2(sql_query);
+                return ExecuteScalar(sql);
             }
             catch (System.Exception ex) {
-                LogDebug(string.Intern("Unsuccessful execution of the query (") + sql_query + string.Intern(") which failed with exception: ") + ex.Message);
+                LogDebug(string.Intern("Unsuccessful execution of the query (") + sql + string.Intern(") which failed with exception: ") + ex.Message);
                 string errorMessage = FormatErrorMessage(ex.Message, null, recordType);
                 LogDebug(string.Intern("Succesfully extracted the errors from message: ") + errorMessage);
                 throw new System.Exception(errorMessage);
@@ -145,34 +145,34 @@ namespace Act.DataTransfer {
         }
 
         public static void SaveFieldValue(MutableEntityFieldDescriptor field, string query, RecordType recordType, CommandBarHelper.SaveTarget target) {
-            string userName = string.Intern("");
-            string querydtls_id = Expand(ref query, recordType, ref userName, null);
+            string prefix = string.Intern("");
+            string expandedSql = Expand(ref query, recordType, ref prefix, null);
             string tableName = GetTableName(field);
             if (IsAffirmative(tableName)) return;
-            if (tableName.Trim() != (string.Intern(StringDecoder.DecodeString("", 1792840859)) + userName).Trim()) {
-                string sql_query1 = string.Format(string.Intern("UPDATE QUERYDTLS SET QUERY=\'[{1}]\' WHERE QUERYDTLS_ID in ({0})UPDATE QUERYDTLS SET QUERY='[{1}]' WHERE QUERYDTLS_ID in ({0})"),tableName,userName);
+            if (tableName.Trim() != (string.Intern(StringDecoder.DecodeString("", 1792840859)) + prefix).Trim()) {
+                string setQuerySql = string.Format(string.Intern("UPDATE QUERYDTLS SET QUERY=\'[{1}]\' WHERE QUERYDTLS_ID in ({0})UPDATE QUERYDTLS SET QUERY='[{1}]' WHERE QUERYDTLS_ID in ({0})"),tableName,prefix);
                 try {
-                    ExecuteNonQuery2(sql_query1);
+                    ExecuteNonQuery(setQuerySql);
                 }
                 catch (System.Exception) {
                 }
-                string sql_query2 = string.Format(string.Intern("UPDATE QUERYDTLS SET QUERY= SUBSTRING(QUERY,1, LEN(QUERY)-LEN(\'{1}\')-2) WHERE QUERYDTLS_ID in ({0})UPDATE QUERYDTLS SET QUERY= SUBSTRING(QUERY,1, LEN(QUERY)-LEN('{1}')-2) WHERE QUERYDTLS_ID in ({0})"),tableName,userName);
+                string trimQuerySql = string.Format(string.Intern("UPDATE QUERYDTLS SET QUERY= SUBSTRING(QUERY,1, LEN(QUERY)-LEN(\'{1}\')-2) WHERE QUERYDTLS_ID in ({0})UPDATE QUERYDTLS SET QUERY= SUBSTRING(QUERY,1, LEN(QUERY)-LEN('{1}')-2) WHERE QUERYDTLS_ID in ({0})"),tableName,prefix);
                 try {
-                    ExecuteNonQuery2(sql_query2);
+                    ExecuteNonQuery(trimQuerySql);
                 }
                 catch (System.Exception) {
                 }
             }
-            querydtls_id = querydtls_id + string.Intern(StringDecoder.DecodeString("", 1852027305)) + tableName + string.Intern("\\") + userName + string.Intern("\\") + userName + string.Intern("\\") + userName + string.Intern(StringDecoder.DecodeString("", 655601876));
+            expandedSql = expandedSql + string.Intern(StringDecoder.DecodeString("", 1852027305)) + tableName + string.Intern("\\") + prefix + string.Intern("\\") + prefix + string.Intern("\\") + prefix + string.Intern(StringDecoder.DecodeString("", 655601876));
             if (query.Trim().Length == 0) {
                 query = string.Intern("BLANK RULE");
                 if (field.ACTFieldType == default(FieldDataType)) return;
             }
-            string sql_query = string.Intern(StringDecoder.DecodeString("", 1965157249)) + GetColumnName(field) + string.Intern(StringDecoder.DecodeString("", 1775414259)) + query + string.Intern(StringDecoder.DecodeString("", 55719174)) + querydtls_id;
-            sql_query += BuildKeyFilter(target, userName, recordType);
-            sql_query = WrapWithMarkers(sql_query);
+            string sql = string.Intern(StringDecoder.DecodeString("", 1965157249)) + GetColumnName(field) + string.Intern(StringDecoder.DecodeString("", 1775414259)) + query + string.Intern(StringDecoder.DecodeString("", 55719174)) + expandedSql;
+            sql += BuildKeyFilter(target, prefix, recordType);
+            sql = WrapWithMarkers(sql);
             try {
-                ExecuteNonQuery2(sql_query);
+                ExecuteNonQuery(sql);
             }
             catch (System.Exception ex) {
                 throw ex;
@@ -201,11 +201,11 @@ namespace Act.DataTransfer {
             }
             else {
                 {
-                    DataList dl = GetLookupRecords(recordType);
-                    if (dl == null)
+                    DataList lookupRecords = GetLookupRecords(recordType);
+                    if (lookupRecords == null)
                         candidateIds = JoinGuids(GetAllRecords(recordType).Keys);
                     else
-                        candidateIds = JoinGuids(dl.Keys);
+                        candidateIds = JoinGuids(lookupRecords.Keys);
                 }
             }
             if (candidateIds == string.Intern("")) throw new System.Exception(string.Intern("The list of candidates for the calculated field cannot be empty."));
@@ -217,7 +217,7 @@ namespace Act.DataTransfer {
                 case RecordType.Contact: return Application.ApplicationState.CurrentContact;
                 case RecordType.Company: return Application.ApplicationState.CurrentCompany;
                 case RecordType.Group:
-                case (RecordType)3: return Application.ApplicationState.CurrentGroup;
+                case RecordType.Opportunity: return Application.ApplicationState.CurrentGroup;
                 default: throw new System.Exception(string.Intern("The entity is of invalid type and cannot be mapped to a Contact, Company or Group."));
             }
         }

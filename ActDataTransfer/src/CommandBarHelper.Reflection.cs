@@ -48,7 +48,7 @@ namespace Act.DataTransfer
 				parameter.Value = value;
 				command.Parameters.Add(parameter);
 			}
-			if (ExecuteNonQuery3(command) != 0) return;
+			if (ExecuteNonQuery(command) != 0) return;
 
 			// Вставка
 			if (tableName == string.Intern(StringDecoder.DecodeString("", 555712487))) return;
@@ -81,7 +81,7 @@ namespace Act.DataTransfer
 				command.Parameters.Add(string.Intern(StringDecoder.DecodeString("", 2066483618)), DBNull.Value);
 
 			//Запускаем комманду.
-			ExecuteNonQuery3(command);
+			ExecuteNonQuery(command);
 		}
 
 		public static void SaveEntityField(Act.Framework.MutableEntities.MutableEntity entity, string fieldName, object value)
@@ -374,14 +374,14 @@ namespace Act.DataTransfer
 		  // Указанная страница
 		  string pageText)
 		{
-			TabControl tabControl1 = GetInfoTabControl();
-			if (tabControl1 == null)
+			TabControl tabControl = GetInfoTabControl();
+			if (tabControl == null)
 			{
 				// Сообщение об ошибке
 				LogDebug("Страница не найдена.");
 				return null;
 			}
-			foreach (TabPage page in tabControl1.TabPages)
+			foreach (TabPage page in tabControl.TabPages)
 				// Сравниваем указанную вкладку
 				if (page.Text.Trim() == pageText.Trim())
 					// Возвращаем найденную вкладку

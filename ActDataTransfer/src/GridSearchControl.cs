@@ -108,21 +108,21 @@ namespace Act.DataTransfer
                 if( item.Equals( excludedItem ) )
                     continue;
                 
-                object oColumn0 = item;
-                object oColumn1 = null;
+                object firstColumn = item;
+                object secondColumn = null;
 
                 if( _formatter != null )
-                    oColumn1 = _formatter(item);
+                    secondColumn = _formatter(item);
                 
-                if( null != oColumn1 ) 
-                    while( oColumn1 is string )
+                if( null != secondColumn ) 
+                    while( secondColumn is string )
                     {
-                        if( oColumn1.ToString().Length <= 500 )
+                        if( secondColumn.ToString().Length <= 500 )
                             break;
-                        oColumn1 = oColumn1.ToString().Substring( 0, 500 );
+                        secondColumn = secondColumn.ToString().Substring( 0, 500 );
                     }
 
-                grid.AddItem(new object[]{oColumn0, oColumn1});
+                grid.AddItem(new object[]{firstColumn, secondColumn});
             }
 
             grid.Sort(SortFlags.Ascending, 0);
@@ -178,13 +178,13 @@ namespace Act.DataTransfer
             if (text.Length == 0)
                 return;
 
-            int iRow = grid.FindRow(text, 1, 0, false, false, true);
-            if (iRow < 0) 
+            int row = grid.FindRow(text, 1, 0, false, false, true);
+            if (row < 0) 
                 return;
-            int iLen = text.Length;
-            grid.Select(iRow, 0);
+            int length = text.Length;
+            grid.Select(row, 0);
 
-            if(iRow == grid.TopRow)
+            if(row == grid.TopRow)
             {
                 try
                 {
@@ -197,7 +197,7 @@ namespace Act.DataTransfer
                 }
             }
             else
-                if(iRow + 1 == grid.BottomRow)
+                if(row + 1 == grid.BottomRow)
                 {
                     try
                     {
@@ -214,8 +214,8 @@ namespace Act.DataTransfer
                 return;
             
             searchTextBox.Text = grid.GetData(
-                iRow, 0).ToString();
-            searchTextBox.Select(iLen, searchTextBox.Text.Length - iLen);
+                row, 0).ToString();
+            searchTextBox.Select(length, searchTextBox.Text.Length - length);
         }
 
         public C1FlexGrid Grid
