@@ -55,23 +55,23 @@ namespace Act.DataTransfer
 			this.SuspendLayout();
 			
 			
-			// OKButton
+			// continueButton
 		
 			continueButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
 			continueButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 7.8f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			continueButton.Location = new System.Drawing.Point(293, 400);
-			continueButton.Name = "OKButton";
+			continueButton.Name = "continueButton";
 			continueButton.Size = new System.Drawing.Size(232, 40);
 			continueButton.TabIndex = 11;
 			continueButton.Text = "Continue";
 			continueButton.Click += new System.EventHandler(OnContinueButtonClick);
 			
-			// Label1
+			// backupWarningLabel
 			
 			this.backupWarningLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.0f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			this.backupWarningLabel.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(192)), ((System.Byte)(0)), ((System.Byte)(0)));
 			this.backupWarningLabel.Location = new System.Drawing.Point(9, 352);
-			this.backupWarningLabel.Name = "Label1";
+			this.backupWarningLabel.Name = "backupWarningLabel";
 			this.backupWarningLabel.Size = new System.Drawing.Size(544, 24);
 			this.backupWarningLabel.TabIndex = 9;
 			this.backupWarningLabel.Text = "Please be sure to backup the computed advance files before replacing.";
@@ -80,18 +80,18 @@ namespace Act.DataTransfer
 
 			this.explanationLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.0f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			this.explanationLabel.Location = new System.Drawing.Point(16, 256);
-			this.explanationLabel.Name = "Label4";
+			this.explanationLabel.Name = "explanationLabel";
 			this.explanationLabel.Size = new System.Drawing.Size(536, 40);
 			this.explanationLabel.TabIndex = 7;
 			this.explanationLabel.Text = "Abacus calculated expressions have changed.  In order to take advantage of new fe"
 				+ "atures, the current computed advance files need to be replaced.";
 			this.explanationLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			
-			// Label2
+			// portableAppsLink
 			this.portableAppsLink.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			this.portableAppsLink.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.0f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			this.portableAppsLink.Location = new System.Drawing.Point(94, 304);
-			this.portableAppsLink.Name = "Label2";
+			this.portableAppsLink.Name = "portableAppsLink";
 			this.portableAppsLink.Size = new System.Drawing.Size(376, 32);
 			this.portableAppsLink.TabIndex = 8;
 			this.portableAppsLink.TabStop = true;
@@ -100,22 +100,22 @@ namespace Act.DataTransfer
 			this.portableAppsLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(OnPortableAppsLinkClicked);
 
 			
-			// Label3
+			// chooseLocationLabel
 			
 			this.chooseLocationLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 13.8f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			this.chooseLocationLabel.ForeColor = System.Drawing.Color.Green;
 			this.chooseLocationLabel.Location = new System.Drawing.Point(39, 48);
-			this.chooseLocationLabel.Name = "Label3";
+			this.chooseLocationLabel.Name = "chooseLocationLabel";
 			this.chooseLocationLabel.Size = new System.Drawing.Size(487, 24);
 			this.chooseLocationLabel.TabIndex = 2;
 			this.chooseLocationLabel.Text = "Please choose the location of your Abacus.  For example:";
 			this.chooseLocationLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			
-			// Label6
+			// exampleLink
 			this.exampleLink.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			this.exampleLink.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.0f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			this.exampleLink.Location = new System.Drawing.Point(9, 116);
-			this.exampleLink.Name = "Label6";
+			this.exampleLink.Name = "exampleLink";
 			this.exampleLink.Size = new System.Drawing.Size(544, 32);
 			this.exampleLink.TabIndex = 4;
 			this.exampleLink.TabStop = true;
@@ -123,11 +123,11 @@ namespace Act.DataTransfer
 			this.exampleLink.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			this.exampleLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(OnExampleLinkClicked);
 			
-			// Label7
+			// mailingLabelsLink
 			this.mailingLabelsLink.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			this.mailingLabelsLink.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.0f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			this.mailingLabelsLink.Location = new System.Drawing.Point(9, 190);
-			this.mailingLabelsLink.Name = "Label7";
+			this.mailingLabelsLink.Name = "mailingLabelsLink";
 			this.mailingLabelsLink.Size = new System.Drawing.Size(544, 32);
 			this.mailingLabelsLink.TabIndex = 6;
 			this.mailingLabelsLink.TabStop = true;
@@ -135,20 +135,20 @@ namespace Act.DataTransfer
 			this.mailingLabelsLink.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			this.mailingLabelsLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(OnMailingLabelsLinkClicked);
 			
-			// Label5
+			// pathExampleLabel
 			this.pathExampleLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 7.8f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			this.pathExampleLabel.Location = new System.Drawing.Point(90, 88);
-			this.pathExampleLabel.Name = "Label5";
+			this.pathExampleLabel.Name = "pathExampleLabel";
 			this.pathExampleLabel.Size = new System.Drawing.Size(384, 23);
 			this.pathExampleLabel.TabIndex = 3;
 			this.pathExampleLabel.Text = "xxx/Abacus";
 			this.pathExampleLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			
-			// Label8
+			// textFileFormatLink
 			this.textFileFormatLink.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			this.textFileFormatLink.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.0f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			this.textFileFormatLink.Location = new System.Drawing.Point(9, 153);
-			this.textFileFormatLink.Name = "Label8";
+			this.textFileFormatLink.Name = "textFileFormatLink";
 			this.textFileFormatLink.Size = new System.Drawing.Size(544, 32);
 			this.textFileFormatLink.TabIndex = 5;
 			this.textFileFormatLink.TabStop = true;
@@ -157,27 +157,27 @@ namespace Act.DataTransfer
 			this.textFileFormatLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(OnTextFileFormatLinkClicked);
 				
 			
-			// Label9
+			// headerLabel
 			this.headerLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			this.headerLabel.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(192)), ((System.Byte)(0)), ((System.Byte)(0)));
 			this.headerLabel.Location = new System.Drawing.Point(38, 16);
-			this.headerLabel.Name = "Label9";
+			this.headerLabel.Name = "headerLabel";
 			this.headerLabel.Size = new System.Drawing.Size(487, 24);
 			this.headerLabel.TabIndex = 1;
 			this.headerLabel.Text = "New Abacus expressions detected!";
 			this.headerLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 				
-			// CancelButton
+			// downloadButton
 			
 			downloadButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
 			downloadButton.Location = new System.Drawing.Point(45, 400);
-			downloadButton.Name = "CancelButton";
+			downloadButton.Name = "downloadButton";
 			downloadButton.Size = new System.Drawing.Size(232, 40);
 			downloadButton.TabIndex = 10;
 			downloadButton.Text = "Open website to download";
 
 			downloadButton.Click += new System.EventHandler(OnDownloadButtonClick);
-			// frmFSB
+			// AboutForm
 	
 			this.AcceptButton = downloadButton;
 			this.AutoScaleBaseSize = new System.Drawing.Size(6, 15);
@@ -197,7 +197,7 @@ namespace Act.DataTransfer
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
-			this.Name = "frmFSB";
+			this.Name = "AboutForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Upgrade Computed Advance Files";
 			this.ResumeLayout(false);

@@ -37,7 +37,7 @@ namespace Act.DataTransfer
 
 		public string ShowAndGetAnswer(IWin32Window owner)
 		{
-			string remembered = CacheRegistry.GetPageText(this);
+			string remembered = CacheRegistry.GetRememberedAnswer(this);
 			if (remembered != null) return remembered;
 
 			string answer = null;
@@ -68,7 +68,7 @@ namespace Act.DataTransfer
 			}
 			_form.ShowDialog(owner);
 			if (answer == null) answer = CacheRegistry.GetEnumLabel(_buttons[_buttons.Length - 1].ToString());
-			if (checkBox.Checked) CacheRegistry.SetPageText(this, answer);
+			if (checkBox.Checked) CacheRegistry.SetRememberedAnswer(this, answer);
 			return answer;
 		}
 

@@ -7,7 +7,7 @@ namespace Act.DataTransfer
     public class CacheRegistry
     {
         private static Hashtable _entries = new Hashtable();
-        private static Hashtable _pageTexts = new Hashtable();
+        private static Hashtable _rememberedAnswers = new Hashtable();
         private static Hashtable _enumLabels = new Hashtable();
 
         static CacheRegistry()
@@ -63,46 +63,46 @@ namespace Act.DataTransfer
             }
         }
 
-        public static void RemovePageText(string key)
+        public static void RemoveRememberedAnswer(string key)
         {
             if (key == null)
             {
                 return;
             }
 
-            if (_pageTexts.ContainsKey(key))
+            if (_rememberedAnswers.ContainsKey(key))
             {
-                _pageTexts.Remove(key);
+                _rememberedAnswers.Remove(key);
             }
         }
 
-        public static void ClearPageTexts()
+        public static void ClearRememberedAnswers()
         {
-            _pageTexts.Clear();
+            _rememberedAnswers.Clear();
         }
 
-        internal static void SetPageText(CacheEntry entry, string text)
+        internal static void SetRememberedAnswer(CacheEntry entry, string answer)
         {
             if (entry.Key == null)
             {
                 return;
             }
 
-            _pageTexts[entry.Key] = text;
+            _rememberedAnswers[entry.Key] = answer;
         }
 
-        internal static string GetPageText(CacheEntry entry)
+        internal static string GetRememberedAnswer(CacheEntry entry)
         {
-            string text = entry.Key;
+            string key = entry.Key;
             
-            if (text == null)
+            if (key == null)
             {
                 return null;
             }
 
-            if (_pageTexts.ContainsKey(entry.Key))
+            if (_rememberedAnswers.ContainsKey(entry.Key))
             {
-                return (string)_pageTexts[entry.Key];
+                return (string)_rememberedAnswers[entry.Key];
             }
 
             return null;

@@ -30,9 +30,9 @@ namespace Act.DataTransfer
         private RecordType _selectedRecordType;
 
         private GridSearchControl _calculatedFieldGrid;
-		private Button _myHelpButton;
+		private Button _seeFieldButton;
 		private GroupBox groupBox1;
-		private Button _formulaButton;
+		private Button _addButton;
 		private Button _multiplyButton;
 		private GroupBox groupBox2;
 		private Button _addOperatorButton;
@@ -40,7 +40,7 @@ namespace Act.DataTransfer
 		private Button _addFunctionButton;
 		private ComboBox _functionComboBox;
 		private Label _lookupFieldNameLabel;
-		private Label _label2;
+		private Label _fieldTypeLabel;
 		private GroupBox groupBox4;
 		private FormulaTextBox _textBox;
 		private CheckBox _createIndexDBFieldCheckBox;
@@ -50,7 +50,7 @@ namespace Act.DataTransfer
 		private CheckBox _createIndexMutableEntityFieldCheckBox;
 		private Button _helpButton;
 		private Button _manualButton;
-		private CheckBox _OrphanFieldCheckBox;
+		private CheckBox _orphanFieldCheckBox;
 		private CheckBox _lockFieldCheckBox;
 		private System.Windows.Forms.TextBox _passwordTextBox;
 		private System.Windows.Forms.Button _eyeOpenButton;
@@ -66,25 +66,25 @@ namespace Act.DataTransfer
 			_cancelButton = new System.Windows.Forms.Button();
 			_saveButton = new System.Windows.Forms.Button();
 			this._calculatedFieldGrid = new GridSearchControl();
-			_myHelpButton = new System.Windows.Forms.Button();
+			_seeFieldButton = new System.Windows.Forms.Button();
 			groupBox1 = new System.Windows.Forms.GroupBox();
 			this._equalToButton = new System.Windows.Forms.Button();
 			_divideButton = new System.Windows.Forms.Button();
 			_subtractButton = new System.Windows.Forms.Button();
 			this._multiplyButton = new System.Windows.Forms.Button();
-			this._formulaButton = new System.Windows.Forms.Button();
+			this._addButton = new System.Windows.Forms.Button();
 			groupBox2 = new System.Windows.Forms.GroupBox();
 			this._addOperatorButton = new System.Windows.Forms.Button();
 			this._operatorComboBox = new System.Windows.Forms.ComboBox();
 			this._addFunctionButton = new System.Windows.Forms.Button();
 			this._functionComboBox = new System.Windows.Forms.ComboBox();
 			_lookupFieldNameLabel = new System.Windows.Forms.Label();
-			_label2 = new System.Windows.Forms.Label();
+			_fieldTypeLabel = new System.Windows.Forms.Label();
 			groupBox4 = new System.Windows.Forms.GroupBox();
 			_eyeOpenButton = new System.Windows.Forms.Button();
 			_passwordTextBox = new System.Windows.Forms.TextBox();
 			this._lockFieldCheckBox = new System.Windows.Forms.CheckBox();
-			this._OrphanFieldCheckBox = new System.Windows.Forms.CheckBox();
+			this._orphanFieldCheckBox = new System.Windows.Forms.CheckBox();
 			this._createIndexMutableEntityFieldCheckBox = new System.Windows.Forms.CheckBox();
 			this._createIndexDBFieldCheckBox = new System.Windows.Forms.CheckBox();
 			this._textBox = new FormulaTextBox();
@@ -146,15 +146,15 @@ namespace Act.DataTransfer
 			this._calculatedFieldGrid.Size = new System.Drawing.Size(280, 377);
 			this._calculatedFieldGrid.TabIndex = 10;
 			// 
-			// _myHelpButton
+			// _seeFieldButton
 			// 
-			this._myHelpButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this._myHelpButton.Location = new System.Drawing.Point(8, 465);
-			this._myHelpButton.Name = "_myHelpButton";
-			this._myHelpButton.Size = new System.Drawing.Size(72, 32);
-			this._myHelpButton.TabIndex = 1;
-			this._myHelpButton.Text = "See Field";
-			this._myHelpButton.Click += new System.EventHandler(this._myHelpButton_Click);
+			this._seeFieldButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this._seeFieldButton.Location = new System.Drawing.Point(8, 465);
+			this._seeFieldButton.Name = "_seeFieldButton";
+			this._seeFieldButton.Size = new System.Drawing.Size(72, 32);
+			this._seeFieldButton.TabIndex = 1;
+			this._seeFieldButton.Text = "See Field";
+			this._seeFieldButton.Click += new System.EventHandler(this._seeFieldButton_Click);
 			// 
 			// groupBox1
 			// 
@@ -164,7 +164,7 @@ namespace Act.DataTransfer
 			this.groupBox1.Controls.Add(_divideButton);
 			this.groupBox1.Controls.Add(_subtractButton);
 			this.groupBox1.Controls.Add(this._multiplyButton);
-			this.groupBox1.Controls.Add(this._formulaButton);
+			this.groupBox1.Controls.Add(this._addButton);
 			this.groupBox1.Location = new System.Drawing.Point(296, 40);
 			this.groupBox1.Name = "groupBox1";
 			this.groupBox1.Size = new System.Drawing.Size(632, 80);
@@ -216,15 +216,15 @@ namespace Act.DataTransfer
 			this._multiplyButton.Text = "Multiplies By (*)";
 			this._multiplyButton.Click += new System.EventHandler(this._multiplyButton_Click);
 			// 
-			// _formulaButton
+			// _addButton
 			// 
-			this._formulaButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-			this._formulaButton.Location = new System.Drawing.Point(8, 16);
-			this._formulaButton.Name = "_formulaButton";
-			this._formulaButton.Size = new System.Drawing.Size(232, 24);
-			this._formulaButton.TabIndex = 0;
-			this._formulaButton.Text = "Adds To (+)";
-			this._formulaButton.Click += new System.EventHandler(this._formulaButton_Click);
+			this._addButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+			this._addButton.Location = new System.Drawing.Point(8, 16);
+			this._addButton.Name = "_addButton";
+			this._addButton.Size = new System.Drawing.Size(232, 24);
+			this._addButton.TabIndex = 0;
+			this._addButton.Text = "Adds To (+)";
+			this._addButton.Click += new System.EventHandler(this._addButton_Click);
 			// 
 			// groupBox2
 			// 
@@ -296,7 +296,7 @@ namespace Act.DataTransfer
 			this._addFunctionButton.Size = new System.Drawing.Size(104, 24);
 			this._addFunctionButton.TabIndex = 1;
 			this._addFunctionButton.Text = "Insert Function";
-			this._addFunctionButton.Click += new System.EventHandler(this._clickAddFunction);
+			this._addFunctionButton.Click += new System.EventHandler(this._addFunctionButton_Click);
 			// 
 			// _functionComboBox
 			// 
@@ -380,19 +380,19 @@ namespace Act.DataTransfer
 			this._lookupFieldNameLabel.Text = "Field:";
 			this._lookupFieldNameLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
-			// _label2
+			// _fieldTypeLabel
 			// 
-			this._label2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+			this._fieldTypeLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-			this._label2.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-			this._label2.CausesValidation = false;
-			this._label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 7.8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
-			this._label2.Location = new System.Drawing.Point(544, 8);
-			this._label2.Name = "_label2";
-			this._label2.Size = new System.Drawing.Size(384, 24);
-			this._label2.TabIndex = 14;
-			this._label2.Text = "What";
-			this._label2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this._fieldTypeLabel.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+			this._fieldTypeLabel.CausesValidation = false;
+			this._fieldTypeLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 7.8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
+			this._fieldTypeLabel.Location = new System.Drawing.Point(544, 8);
+			this._fieldTypeLabel.Name = "_fieldTypeLabel";
+			this._fieldTypeLabel.Size = new System.Drawing.Size(384, 24);
+			this._fieldTypeLabel.TabIndex = 14;
+			this._fieldTypeLabel.Text = "What";
+			this._fieldTypeLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// groupBox4
 			// 
@@ -402,7 +402,7 @@ namespace Act.DataTransfer
 			this.groupBox4.Controls.Add(_eyeOpenButton);
 			this.groupBox4.Controls.Add(this._passwordTextBox);
 			this.groupBox4.Controls.Add(this._lockFieldCheckBox);
-			this.groupBox4.Controls.Add(this._OrphanFieldCheckBox);
+			this.groupBox4.Controls.Add(this._orphanFieldCheckBox);
 			this.groupBox4.Controls.Add(this._createIndexMutableEntityFieldCheckBox);
 			this.groupBox4.Controls.Add(this._createIndexDBFieldCheckBox);
 			this.groupBox4.Controls.Add(this._textBox);
@@ -423,7 +423,7 @@ namespace Act.DataTransfer
 			this._eyeOpenButton.Size = new System.Drawing.Size(208, 24);
 			this._eyeOpenButton.TabIndex = 6;
 			this._eyeOpenButton.Text = "Show or Hide your password";
-			this._eyeOpenButton.Click += new System.EventHandler(this.passwordEyeBtn_Click);
+			this._eyeOpenButton.Click += new System.EventHandler(this._eyeOpenButton_Click);
 			// 
 			// _passwordTextBox
 			// 
@@ -445,16 +445,16 @@ namespace Act.DataTransfer
 			this._lockFieldCheckBox.Size = new System.Drawing.Size(200, 24);
 			this._lockFieldCheckBox.TabIndex = 4;
 			this._lockFieldCheckBox.Text = "Lock This Calculated Field";
-			this._lockFieldCheckBox.CheckedChanged += new System.EventHandler(this.unlockFieldCheckbox_CheckedChanged);
+			this._lockFieldCheckBox.CheckedChanged += new System.EventHandler(this._lockFieldCheckBox_CheckedChanged);
 			// 
-			// _OrphanFieldCheckBox
+			// _orphanFieldCheckBox
 			// 
-			this._OrphanFieldCheckBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this._OrphanFieldCheckBox.Location = new System.Drawing.Point(8, 176);
-			this._OrphanFieldCheckBox.Name = "_OrphanFieldCheckBox";
-			this._OrphanFieldCheckBox.Size = new System.Drawing.Size(616, 24);
-			this._OrphanFieldCheckBox.TabIndex = 1;
-			this._OrphanFieldCheckBox.Text = "This Formula is a Reference (Orphaned) Field - Contains Help References Only";
+			this._orphanFieldCheckBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this._orphanFieldCheckBox.Location = new System.Drawing.Point(8, 176);
+			this._orphanFieldCheckBox.Name = "_orphanFieldCheckBox";
+			this._orphanFieldCheckBox.Size = new System.Drawing.Size(616, 24);
+			this._orphanFieldCheckBox.TabIndex = 1;
+			this._orphanFieldCheckBox.Text = "This Formula is a Reference (Orphaned) Field - Contains Help References Only";
 			// 
 			// _createIndexMutableEntityFieldCheckBox
 			// 
@@ -533,7 +533,7 @@ namespace Act.DataTransfer
 			this._buildFunctionButton.Size = new System.Drawing.Size(88, 32);
 			this._buildFunctionButton.TabIndex = 5;
 			this._buildFunctionButton.Text = "Config    Helper";
-			this._buildFunctionButton.Click += new System.EventHandler(this.FunctionDesignerButton_Click);
+			this._buildFunctionButton.Click += new System.EventHandler(this._buildFunctionButton_Click);
 			// 
 			// FormulaEditorForm
 			// 
@@ -544,10 +544,10 @@ namespace Act.DataTransfer
 			this.Controls.Add(_manualButton);
 			this.Controls.Add(_helpButton);
 			this.Controls.Add(this.groupBox4);
-			this.Controls.Add(_label2);
+			this.Controls.Add(_fieldTypeLabel);
 			this.Controls.Add(this.groupBox2);
 			this.Controls.Add(this.groupBox1);
-			this.Controls.Add(_myHelpButton);
+			this.Controls.Add(_seeFieldButton);
 			this.Controls.Add(this._calculatedFieldGrid);
 			this.Controls.Add(_saveButton);
 			this.Controls.Add(_cancelButton);

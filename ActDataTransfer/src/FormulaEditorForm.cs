@@ -62,7 +62,7 @@ namespace Act.DataTransfer
 			try
 			{
 				_lookupFieldNameLabel.Text += " " + _fieldDescriptor.DisplayName;
-				_label2.Text = _label2.Text + " " + GetFieldType(_fieldDescriptor);
+				_fieldTypeLabel.Text = _fieldTypeLabel.Text + " " + GetFieldType(_fieldDescriptor);
 				groupBox4.Text += $" for '{_fieldDescriptor.DisplayName}'";
 
 				string type = $"{recordType.ToString().ToLower().Trim()}s";
@@ -73,7 +73,7 @@ namespace Act.DataTransfer
 				_createIndexMutableEntityFieldCheckBox.Checked = CommandBarHelper.ReadRegistryFlag("Formula Editor", "UpdateAllRecords", false);
 
 				PromptOption option = CommandBarHelper.LoadState(_fieldDescriptor, _selectedRecordType);
-				_OrphanFieldCheckBox.Checked = option.IsEnabled;
+				_orphanFieldCheckBox.Checked = option.IsEnabled;
 				_textBox.Text = option.Text;
 				_createIndexDBFieldCheckBox.Checked = false;
 				_textBox.MoveToEnd();
@@ -134,7 +134,7 @@ namespace Act.DataTransfer
 				string sql = "SELECT COLUMN_NAME, DATA_TYPE, CHARACTER_MAXIMUM_LENGTH, NUMERIC_PRECISION, NUMERIC_SCALE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = '" + tableName + "'";
 				lock (CommandBarHelper.CommandLock)
 				{
-					using (IDataReader reader = CommandBarHelper.ExecuteReader2(sql))
+					using (IDataReader reader = CommandBarHelper.ExecuteReader(sql))
 					{
 						while (reader.Read())
 						{
@@ -200,7 +200,7 @@ namespace Act.DataTransfer
 				_textBox.Focus();
 			}
 		}
-		private void _clickAddFunction(object sender, EventArgs e)
+		private void _addFunctionButton_Click(object sender, EventArgs e)
 		{
 			_textBox.SelectedText = $"{_functionComboBox.SelectedItem.ToString().Trim()}({_textBox.SelectedText})";
 			_textBox.Focus();
@@ -228,7 +228,7 @@ namespace Act.DataTransfer
 			}
 
 			_formula = _textBox.Text;
-			object funcobj = null;
+			object formulaValue = null;
 			try
 			{
 				if (_formula.Trim().Length == 0) 
@@ -247,11 +247,11 @@ namespace Act.DataTransfer
 					MutableEntity currentEntity = CommandBarHelper.GetCurrentEntity(_selectedRecordType);
 					if (currentEntity != null)
 					{
-						funcobj = CommandBarHelper.LoadCachedValue(_formula, _selectedRecordType);
-						CommandBarHelper.SetFieldValue(_fieldDescriptor, currentEntity, funcobj);
+						formulaValue = CommandBarHelper.LoadCachedValue(_formula, _selectedRecordType);
+						CommandBarHelper.SetFieldValue(_fieldDescriptor, currentEntity, formulaValue);
 					}
 
-					PromptOption option = new PromptOption(_formula, _OrphanFieldCheckBox.Checked);
+					PromptOption option = new PromptOption(_formula, _orphanFieldCheckBox.Checked);
 					CommandBarHelper.StoreState(_fieldDescriptor, option, _selectedRecordType, true, _createIndexMutableEntityFieldCheckBox.Checked ? CommandBarHelper.SaveTarget.AllRecords : CommandBarHelper.SaveTarget.DefinitionOnly);
 				}
 
@@ -262,7 +262,7 @@ namespace Act.DataTransfer
 			}
 			catch(Exception ex)
 			{
-				CommandBarHelper.ShowTitledInfo(CommandBarHelper.FormatErrorMessage(ex.Message, funcobj, _selectedRecordType), $"Calculated Field '{_fieldDescriptor.DisplayName}'");
+				CommandBarHelper.ShowTitledInfo(CommandBarHelper.FormatErrorMessage(ex.Message, formulaValue, _selectedRecordType), $"Calculated Field '{_fieldDescriptor.DisplayName}'");
 				result = false;
 			}
 			finally
@@ -278,12 +278,12 @@ namespace Act.DataTransfer
 			SaveFormula();
 		}
 
-		private void _myHelpButton_Click(object sender, EventArgs e)
+		private void _seeFieldButton_Click(object sender, EventArgs e)
 		{
 			System.Diagnostics.Process.Start("https://help.act.com/act-databases/db-autofields#how-it-works");
 		}
 
-		private void _formulaButton_Click(object sender, EventArgs e)
+		private void _addButton_Click(object sender, EventArgs e)
 		{
 			_textBox.SelectedText = " + ";
 			_textBox.Focus();
@@ -336,7 +336,7 @@ namespace Act.DataTransfer
 			System.Diagnostics.Process.Start(folder + "\\Manual.pdf");
 		}
 		
-		private void unlockFieldCheckbox_CheckedChanged(object sender, EventArgs e)
+		private void _lockFieldCheckBox_CheckedChanged(object sender, EventArgs e)
 		{
 			_passwordTextBox.Enabled = _lockFieldCheckBox.Checked;
 			_eyeOpenButton.Enabled = _lockFieldCheckBox.Checked;
@@ -346,7 +346,7 @@ namespace Act.DataTransfer
 			}
 		}
 
-		private void passwordEyeBtn_Click(object sender, EventArgs e)
+		private void _eyeOpenButton_Click(object sender, EventArgs e)
 		{
 			if ( _passwordTextBox.PasswordChar == '*' ) _passwordTextBox.PasswordChar = '\0';
 			else _passwordTextBox.PasswordChar = '*';
@@ -358,7 +358,7 @@ namespace Act.DataTransfer
 				about.ShowDialog();
 		}
 
-		private void FunctionDesignerButton_Click(object sender, EventArgs e)
+		private void _buildFunctionButton_Click(object sender, EventArgs e)
 		{
 			using (OptionsForm options = new OptionsForm())
 				options.ShowDialog();

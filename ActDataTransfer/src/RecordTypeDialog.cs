@@ -24,11 +24,11 @@ namespace Act.DataTransfer
         #region Private Members
 
         private System.Windows.Forms.GroupBox groupBoxView;
-        private System.Windows.Forms.RadioButton radioViewContacts;
+        private System.Windows.Forms.RadioButton radioAllRecords;
         private System.Windows.Forms.Button buttonOK;
         private System.Windows.Forms.Button buttonCancel;
-        private System.Windows.Forms.RadioButton radioViewCompanies;
-        private System.Windows.Forms.RadioButton radioBothViews;
+        private System.Windows.Forms.RadioButton radioLookupRecords;
+        private System.Windows.Forms.RadioButton radioCurrentRecord;
 
         /// <summary>
         /// Required designer variable.
@@ -42,36 +42,36 @@ namespace Act.DataTransfer
         /// <summary>
         /// Constructor
         /// </summary>
-        /// <param name="xRecordType"></param>
-        public RecordTypeDialog(Act.Framework.RecordType xRecordType)
-            : this(xRecordType, CommandBarHelper.SaveTarget.Contacts)
+        /// <param name="recordType"></param>
+        public RecordTypeDialog(Act.Framework.RecordType recordType)
+            : this(recordType, CommandBarHelper.SaveTarget.Contacts)
         {
         }
 
         /// <summary>
         /// Constructor
         /// </summary>
-        /// <param name="xRecordType"></param>
+        /// <param name="recordType"></param>
         /// <param name="selectedView"></param>
-        public RecordTypeDialog(Act.Framework.RecordType xRecordType, CommandBarHelper.SaveTarget selectedView)
+        public RecordTypeDialog(Act.Framework.RecordType recordType, CommandBarHelper.SaveTarget selectedView)
         {
             //
             // Required for Windows Form Designer support
             //
             InitializeComponent();
 
-            this.radioViewContacts.Text = StringDecoder.DecodeString("", 1845158113) + CommandBarHelper.GetRecordTypeName(xRecordType);
-            radioBothViews.Text = StringDecoder.DecodeString("", 1219180141) + xRecordType.ToString();
+            this.radioAllRecords.Text = StringDecoder.DecodeString("", 1845158113) + CommandBarHelper.GetRecordTypeName(recordType);
+            radioCurrentRecord.Text = StringDecoder.DecodeString("", 1219180141) + recordType.ToString();
             switch (selectedView)
             {
                 case CommandBarHelper.SaveTarget.Default2:
-                    radioBothViews.Checked = true;
+                    radioCurrentRecord.Checked = true;
                     break;
                 case CommandBarHelper.SaveTarget.Companies:
-                    radioViewCompanies.Checked = true;
+                    radioLookupRecords.Checked = true;
                     break;
                 default:
-                    radioViewContacts.Checked = true;
+                    radioAllRecords.Checked = true;
                     break;
             }
         }
@@ -85,15 +85,15 @@ namespace Act.DataTransfer
         /// </summary>
         public CommandBarHelper.SaveTarget GetSelectedView()
         {
-            if (radioViewContacts.Checked)
+            if (radioAllRecords.Checked)
             {
                 return CommandBarHelper.SaveTarget.Contacts;
             }
-            else if (radioViewCompanies.Checked)
+            else if (radioLookupRecords.Checked)
             {
                 return CommandBarHelper.SaveTarget.Companies;
             }
-            else if (radioBothViews.Checked)
+            else if (radioCurrentRecord.Checked)
             {
                 return CommandBarHelper.SaveTarget.Default2;
             }
@@ -123,9 +123,9 @@ namespace Act.DataTransfer
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(RecordTypeDialog));
             this.groupBoxView = new System.Windows.Forms.GroupBox();
-            this.radioViewContacts = new System.Windows.Forms.RadioButton();
-            this.radioViewCompanies = new System.Windows.Forms.RadioButton();
-            this.radioBothViews = new System.Windows.Forms.RadioButton();
+            this.radioAllRecords = new System.Windows.Forms.RadioButton();
+            this.radioLookupRecords = new System.Windows.Forms.RadioButton();
+            this.radioCurrentRecord = new System.Windows.Forms.RadioButton();
             this.buttonOK = new System.Windows.Forms.Button();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.groupBoxView.SuspendLayout();
@@ -133,9 +133,9 @@ namespace Act.DataTransfer
             //
             // groupBoxView
             //
-            this.groupBoxView.Controls.Add(this.radioBothViews);
-            this.groupBoxView.Controls.Add(this.radioViewCompanies);
-            this.groupBoxView.Controls.Add(this.radioViewContacts);
+            this.groupBoxView.Controls.Add(this.radioCurrentRecord);
+            this.groupBoxView.Controls.Add(this.radioLookupRecords);
+            this.groupBoxView.Controls.Add(this.radioAllRecords);
             this.groupBoxView.Location = new System.Drawing.Point(9, 16);
             this.groupBoxView.Name = StringDecoder.DecodeString("", 174543887);
             this.groupBoxView.Size = new System.Drawing.Size(248, 128);
@@ -143,31 +143,31 @@ namespace Act.DataTransfer
             this.groupBoxView.TabStop = false;
             this.groupBoxView.Text = StringDecoder.DecodeString("", 1898040760);
             //
-            // radioViewContacts
+            // radioAllRecords
             //
-            this.radioViewContacts.Checked = true;
-            this.radioViewContacts.Location = new System.Drawing.Point(16, 32);
-            this.radioViewContacts.Name = StringDecoder.DecodeString("", 50989774);
-            this.radioViewContacts.Size = new System.Drawing.Size(216, 24);
-            this.radioViewContacts.TabIndex = 0;
-            this.radioViewContacts.TabStop = true;
-            this.radioViewContacts.Text = StringDecoder.DecodeString("", 522436778);
+            this.radioAllRecords.Checked = true;
+            this.radioAllRecords.Location = new System.Drawing.Point(16, 32);
+            this.radioAllRecords.Name = StringDecoder.DecodeString("", 50989774);
+            this.radioAllRecords.Size = new System.Drawing.Size(216, 24);
+            this.radioAllRecords.TabIndex = 0;
+            this.radioAllRecords.TabStop = true;
+            this.radioAllRecords.Text = StringDecoder.DecodeString("", 522436778);
             //
-            // radioViewCompanies
+            // radioLookupRecords
             //
-            this.radioViewCompanies.Location = new System.Drawing.Point(16, 64);
-            this.radioViewCompanies.Name = StringDecoder.DecodeString("", 1780722010);
-            this.radioViewCompanies.Size = new System.Drawing.Size(216, 24);
-            this.radioViewCompanies.TabIndex = 1;
-            this.radioViewCompanies.Text = StringDecoder.DecodeString("", 1972788385);
+            this.radioLookupRecords.Location = new System.Drawing.Point(16, 64);
+            this.radioLookupRecords.Name = StringDecoder.DecodeString("", 1780722010);
+            this.radioLookupRecords.Size = new System.Drawing.Size(216, 24);
+            this.radioLookupRecords.TabIndex = 1;
+            this.radioLookupRecords.Text = StringDecoder.DecodeString("", 1972788385);
             //
-            // radioBothViews
+            // radioCurrentRecord
             //
-            this.radioBothViews.Location = new System.Drawing.Point(16, 96);
-            this.radioBothViews.Name = StringDecoder.DecodeString("", 147240393);
-            this.radioBothViews.Size = new System.Drawing.Size(216, 24);
-            this.radioBothViews.TabIndex = 2;
-            this.radioBothViews.Text = StringDecoder.DecodeString("", 896257936);
+            this.radioCurrentRecord.Location = new System.Drawing.Point(16, 96);
+            this.radioCurrentRecord.Name = StringDecoder.DecodeString("", 147240393);
+            this.radioCurrentRecord.Size = new System.Drawing.Size(216, 24);
+            this.radioCurrentRecord.TabIndex = 2;
+            this.radioCurrentRecord.Text = StringDecoder.DecodeString("", 896257936);
             //
             // buttonOK
             //
@@ -231,19 +231,19 @@ namespace Act.DataTransfer
         {
         }
 
-        public static void AttachEditMenu(ContextMenu cMenu)
+        public static void AttachEditMenu(ContextMenu contextMenu)
         {
-            cMenu.MenuItems.Add(new CommandMenuItem("Undo", new System.EventHandler(MenuSelect), EditCommand.Undo));
-            cMenu.MenuItems.Add(new CommandMenuItem(StringDecoder.DecodeString("", 1665782813), new System.EventHandler(MenuSelect), EditCommand.Redo));
-            cMenu.MenuItems.Add(new MenuItem("-"));
-            cMenu.MenuItems.Add(new CommandMenuItem("Cut", new System.EventHandler(MenuSelect), EditCommand.Cut));
-            cMenu.MenuItems.Add(new CommandMenuItem("Copy", new System.EventHandler(MenuSelect), EditCommand.Copy));
-            cMenu.MenuItems.Add(new CommandMenuItem("Paste", new System.EventHandler(MenuSelect), EditCommand.Paste));
-            cMenu.MenuItems.Add(new CommandMenuItem("Delete", new System.EventHandler(MenuSelect), EditCommand.Delete));
-            cMenu.MenuItems.Add(new MenuItem("-"));
-            cMenu.MenuItems.Add(new CommandMenuItem("Select All", new System.EventHandler(MenuSelect), EditCommand.SelectAll));
+            contextMenu.MenuItems.Add(new CommandMenuItem("Undo", new System.EventHandler(MenuSelect), EditCommand.Undo));
+            contextMenu.MenuItems.Add(new CommandMenuItem(StringDecoder.DecodeString("", 1665782813), new System.EventHandler(MenuSelect), EditCommand.Redo));
+            contextMenu.MenuItems.Add(new MenuItem("-"));
+            contextMenu.MenuItems.Add(new CommandMenuItem("Cut", new System.EventHandler(MenuSelect), EditCommand.Cut));
+            contextMenu.MenuItems.Add(new CommandMenuItem("Copy", new System.EventHandler(MenuSelect), EditCommand.Copy));
+            contextMenu.MenuItems.Add(new CommandMenuItem("Paste", new System.EventHandler(MenuSelect), EditCommand.Paste));
+            contextMenu.MenuItems.Add(new CommandMenuItem("Delete", new System.EventHandler(MenuSelect), EditCommand.Delete));
+            contextMenu.MenuItems.Add(new MenuItem("-"));
+            contextMenu.MenuItems.Add(new CommandMenuItem("Select All", new System.EventHandler(MenuSelect), EditCommand.SelectAll));
 
-            cMenu.Popup += new EventHandler(OnPopup);
+            contextMenu.Popup += new EventHandler(OnPopup);
         }
 
         static void MenuSelect(object sender, EventArgs e)
@@ -297,26 +297,26 @@ namespace Act.DataTransfer
 
         static void OnPopup(object sender, EventArgs e)
         {
-            ContextMenu cMenu = sender as ContextMenu;
-            if (cMenu == null)
+            ContextMenu contextMenu = sender as ContextMenu;
+            if (contextMenu == null)
             {
                 return;
             }
-            TextBoxBase textBox = cMenu.SourceControl as TextBoxBase;
+            TextBoxBase textBox = contextMenu.SourceControl as TextBoxBase;
             if (textBox == null)
             {
-                if (cMenu is CommandContextMenu)
+                if (contextMenu is CommandContextMenu)
                 {
-                    if ((cMenu as CommandContextMenu).Command is TextBoxBase)
+                    if ((contextMenu as CommandContextMenu).Command is TextBoxBase)
                     {
-                        textBox = (cMenu as CommandContextMenu).Command as TextBoxBase;
+                        textBox = (contextMenu as CommandContextMenu).Command as TextBoxBase;
                     }
                 }
             }
             if (textBox != null)
             {
 
-                foreach (MenuItem menuItem in cMenu.MenuItems)
+                foreach (MenuItem menuItem in contextMenu.MenuItems)
                 {
                     CommandMenuItem customItem = menuItem as CommandMenuItem;
                     if (customItem == null)
@@ -360,7 +360,7 @@ namespace Act.DataTransfer
 
 
 
-    #region Contact Menu Objects
+    #region Context Menu Objects
 
     /// <summary>
     /// Slightly adjusted menu item for custom event handler
@@ -379,10 +379,10 @@ namespace Act.DataTransfer
 
         public CommandMenuItem(string text,
                                             System.EventHandler onClick,
-                                            object menuItem)
+                                            object command)
             : base(text, onClick)
         {
-            this.Command = menuItem;
+            this.Command = command;
         }
     }
 

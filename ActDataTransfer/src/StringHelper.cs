@@ -34,7 +34,7 @@ namespace Act.DataTransfer
 	}
 
 	/// <summary>Lookup tables kept between calls.</summary>
-	public class Lookups2
+	public class FieldSettingLookups
 	{
 		public static System.Collections.Hashtable IndexTable = null;
 	}

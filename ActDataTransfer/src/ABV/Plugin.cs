@@ -132,13 +132,13 @@ namespace ABV
                 {
                     CommandBarHelper.ExecuteCommand(tempTableName, string.Intern(@"CalculatedFields"));
                 }
-                catch { };
+                catch { }
 
                 try
                 {
                     CommandBarHelper.ExecuteCommand(combinedUpdate, string.Intern(@"CalculatedFields"));
                 }
-                catch { };
+                catch { }
                 Thread.Sleep(30000);
             }//end while
         }//end sub
@@ -153,17 +153,17 @@ namespace ABV
 
         public bool IsViewLoaded=false;
 
-        public MenuItem FieldMenuItem=null;
-        public MenuItem ClearFieldMenuItem=null;
-        public MenuItem ListMenuItem=null;
-        public MenuItem ActionMenuItem=null;
+        public MenuItem EditFieldContentMenuItem=null;
+        public MenuItem SwitchFieldMenuItem=null;
+        public MenuItem EditFieldPropertiesMenuItem=null;
+        public MenuItem UpdateMenuItem=null;
 
         public Plugin()
         {
-            FieldMenuItem=this.CreateMenuItem(string.Intern(@"Edit Field Content"),new System.EventHandler(this.OnEditFieldContent));
-            ClearFieldMenuItem=this.CreateMenuItem(string.Intern(@"Switch Field"),new System.EventHandler(this.OnSwitchField));
-            ListMenuItem=this.CreateMenuItem(string.Intern(@"Edit Field Properties"),new System.EventHandler(this.EditFieldProperties));
-            ActionMenuItem=this.CreateMenuItem(string.Intern(@"Update"),null);
+            EditFieldContentMenuItem=this.CreateMenuItem(string.Intern(@"Edit Field Content"),new System.EventHandler(this.OnEditFieldContent));
+            SwitchFieldMenuItem=this.CreateMenuItem(string.Intern(@"Switch Field"),new System.EventHandler(this.OnSwitchField));
+            EditFieldPropertiesMenuItem=this.CreateMenuItem(string.Intern(@"Edit Field Properties"),new System.EventHandler(this.EditFieldProperties));
+            UpdateMenuItem=this.CreateMenuItem(string.Intern(@"Update"),null);
         }
         MenuItem CreateMenuItem(string text,EventHandler clickHandler)
         {
@@ -203,9 +203,9 @@ namespace ABV
 			try
 			{
 
-				Thread fieldupdater=new Thread(new System.Threading.ThreadStart(RefreshFormulasLoop));
-				fieldupdater.IsBackground=true;
-				fieldupdater.Start();
+				Thread formulaRefresher=new Thread(new System.Threading.ThreadStart(RefreshFormulasLoop));
+				formulaRefresher.IsBackground=true;
+				formulaRefresher.Start();
 			}
 			catch(System.Exception ex)
 			{
@@ -214,9 +214,9 @@ namespace ABV
 			
 			try
 			{
-				Thread combinedfilterlistupdater=new Thread(new System.Threading.ThreadStart(UpdateCombinedRecordListLoop));
-				combinedfilterlistupdater.IsBackground=true;
-				combinedfilterlistupdater.Start();
+				Thread recordListUpdater=new Thread(new System.Threading.ThreadStart(UpdateCombinedRecordListLoop));
+				recordListUpdater.IsBackground=true;
+				recordListUpdater.Start();
 			}
 			catch(System.Exception ex)
 			{
@@ -578,21 +578,21 @@ namespace ABV
             {
                 if (CommandBarHelper.GetControlFieldDescriptor(control) == null) return;
                 if (control.ContextMenu == null) return;
-                foreach (MenuItem menuItem in control.ContextMenu.MenuItems) if (menuItem.Text == this.FieldMenuItem.Text) return;
-                MenuItem fieldMenuItem = this.FieldMenuItem.CloneMenu(), clearFieldMenuItem = this.ClearFieldMenuItem.CloneMenu();
+                foreach (MenuItem menuItem in control.ContextMenu.MenuItems) if (menuItem.Text == this.EditFieldContentMenuItem.Text) return;
+                MenuItem editFieldContentMenuItem = this.EditFieldContentMenuItem.CloneMenu(), switchFieldMenuItem = this.SwitchFieldMenuItem.CloneMenu();
 
-                control.ContextMenu.MenuItems.Add(this.ActionMenuItem.CloneMenu());
-                control.ContextMenu.MenuItems.Add(fieldMenuItem);
-                control.ContextMenu.MenuItems.Add(clearFieldMenuItem);
-                control.ContextMenu.MenuItems.Add(this.ListMenuItem.CloneMenu());
+                control.ContextMenu.MenuItems.Add(this.UpdateMenuItem.CloneMenu());
+                control.ContextMenu.MenuItems.Add(editFieldContentMenuItem);
+                control.ContextMenu.MenuItems.Add(switchFieldMenuItem);
+                control.ContextMenu.MenuItems.Add(this.EditFieldPropertiesMenuItem.CloneMenu());
 
                 Act.Shared.Windows.Forms.MenuImage menuImage = this.GetMenuImage();
                 if (menuImage != null)
                 {
                     int editImageIndex = menuImage.ImageList.Images.Add(this._editFieldIcon, Color.Black);
-                    menuImage.SetMenuImage(fieldMenuItem, editImageIndex.ToString());
+                    menuImage.SetMenuImage(editFieldContentMenuItem, editImageIndex.ToString());
                     int switchImageIndex = menuImage.ImageList.Images.Add(this._switchFieldIcon, Color.Black);
-                    menuImage.SetMenuImage(clearFieldMenuItem, switchImageIndex.ToString());
+                    menuImage.SetMenuImage(switchFieldMenuItem, switchImageIndex.ToString());
                 }
                 control.Refresh();
             }
@@ -689,9 +689,9 @@ namespace ABV
 
         Act.Shared.Windows.Forms.MenuImage GetMenuImage()
 		{
-			if(_application.CurrentView is Act.UI.ContactViews.ContactDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetFieldValue((object)(_application.CurrentView as Act.UI.ContactViews.ContactDetailView),string.Intern(@"xe4a69f0d7d1c2167"));
-			else if(_application.CurrentView is Act.UI.Companies.Views.CompanyDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetFieldValue((object)(_application.CurrentView as Act.UI.Companies.Views.CompanyDetailView),string.Intern(@"x93e65b445816f4c8"));
-			else if(_application.CurrentView is Act.UI.Groups.Views.GroupDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetFieldValue((object)(_application.CurrentView as Act.UI.Groups.Views.GroupDetailView),string.Intern(@"x12cf78258016140a")) ;
+			if(_application.CurrentView is Act.UI.ContactViews.ContactDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetFieldValue(_application.CurrentView,string.Intern(@"xe4a69f0d7d1c2167"));
+			else if(_application.CurrentView is Act.UI.Companies.Views.CompanyDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetFieldValue(_application.CurrentView,string.Intern(@"x93e65b445816f4c8"));
+			else if(_application.CurrentView is Act.UI.Groups.Views.GroupDetailView) return (Act.Shared.Windows.Forms.MenuImage)CommandBarHelper.GetFieldValue(_application.CurrentView,string.Intern(@"x12cf78258016140a")) ;
 			else return null;
 		}
 		
@@ -700,7 +700,7 @@ namespace ABV
 			try
 			{
 				Act.Shared.Windows.Forms.MenuImage menuImage=this.GetMenuImage();
-				if(menuImage!=null)CommandBarHelper.InvokeMethod((object)menuImage,methodName,arguments);
+				if(menuImage!=null)CommandBarHelper.InvokeMethod(menuImage,methodName,arguments);
 			}
 			catch(Exception ex){CommandBarHelper.LogDebug(ex.ToString());}
 		}
