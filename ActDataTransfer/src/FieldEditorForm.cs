@@ -52,9 +52,9 @@ namespace Act.DataTransfer
 			_grid.Grid.Cols[0].AllowSorting = true;
 			_grid.Grid.Cols[1].AllowSorting = true;
 
-			C1.Win.C1FlexGrid.CellStyle cs = _grid.Grid.Styles.Add( "CalculatedFieldNote" );
-			cs.ForeColor = Color.FromArgb( 200, 0, 0 );
-			_grid.Grid.Cols[1].Style = cs;
+			C1.Win.C1FlexGrid.CellStyle noteStyle = _grid.Grid.Styles.Add( "CalculatedFieldNote" );
+			noteStyle.ForeColor = Color.FromArgb( 200, 0, 0 );
+			_grid.Grid.Cols[1].Style = noteStyle;
 			_grid.Grid.Sort( C1.Win.C1FlexGrid.SortFlags.Descending, 1 );
 		}
 		public object GetValue( object value )
@@ -338,12 +338,12 @@ namespace Act.DataTransfer
 
 			try
 			{
-				FormulaEditorForm frm = new FormulaEditorForm(RecordType, fd);
+				FormulaEditorForm editor = new FormulaEditorForm(RecordType, fd);
 
-				if ( frm.ShowDialog() != DialogResult.OK )
+				if ( editor.ShowDialog() != DialogResult.OK )
 					return;
 
-				string note = frm.Formula.Trim().Replace( Environment.NewLine, " " );
+				string note = editor.Formula.Trim().Replace( Environment.NewLine, " " );
 				if ( note != null && note.Length > 500 )
 				  note = note.Substring(0, 500);
 
@@ -429,8 +429,8 @@ namespace Act.DataTransfer
 
 		private void btnImport_Click(object sender, System.EventArgs e)
 		{
-			OptionsForm frm = new OptionsForm();
-			frm.ShowDialog();
+			OptionsForm options = new OptionsForm();
+			options.ShowDialog();
 		}
 
 		private void btnExport_Click(object sender, System.EventArgs e)

@@ -31,11 +31,11 @@ namespace Act.DataTransfer
 					handled = HandlePaste();
 					break;
 				case NativeMethods.WmKeyUp:
-					if ((System.Int32)(System.IntPtr)m.WParam == (System.Int32)System.Windows.Forms.Keys.ControlKey)
+					if ((System.Int32)m.WParam == (System.Int32)System.Windows.Forms.Keys.ControlKey)
 					{
 						_controlDown = false;
 					}
-					else if ((System.Int32)(System.IntPtr)m.WParam == (System.Int32)System.Windows.Forms.Keys.ShiftKey)
+					else if ((System.Int32)m.WParam == (System.Int32)System.Windows.Forms.Keys.ShiftKey)
 					{
 						_shiftDown = false;
 					}
@@ -44,29 +44,29 @@ namespace Act.DataTransfer
 					handled = HandleCut();
 					break;
 				case NativeMethods.WmKeyDown:
-					if ((System.Int32)(System.IntPtr)m.WParam == (System.Int32)System.Windows.Forms.Keys.ControlKey)
+					if ((System.Int32)m.WParam == (System.Int32)System.Windows.Forms.Keys.ControlKey)
 					{
 						_controlDown = true;
 					}
-					else if ((System.Int32)(System.IntPtr)m.WParam == (System.Int32)System.Windows.Forms.Keys.ShiftKey)
+					else if ((System.Int32)m.WParam == (System.Int32)System.Windows.Forms.Keys.ShiftKey)
 					{
 						_shiftDown = true;
 					}
 					else if(_controlDown == true)
 					{
-						if((System.Int32)(System.IntPtr)m.WParam == (System.Int32)System.Windows.Forms.Keys.C)
+						if((System.Int32)m.WParam == (System.Int32)System.Windows.Forms.Keys.C)
 						{
 							handled = HandleCopy();
 						}
-						else if((System.Int32)(System.IntPtr)m.WParam == (System.Int32)System.Windows.Forms.Keys.Insert)
+						else if((System.Int32)m.WParam == (System.Int32)System.Windows.Forms.Keys.Insert)
 						{
 							handled = HandleCopy();
 						}
-						else if((System.Int32)(System.IntPtr)m.WParam == (System.Int32)System.Windows.Forms.Keys.V)
+						else if((System.Int32)m.WParam == (System.Int32)System.Windows.Forms.Keys.V)
 						{
 							handled = HandlePaste();
 						}
-						else if((System.Int32)(System.IntPtr)m.WParam == (System.Int32)System.Windows.Forms.Keys.X)
+						else if((System.Int32)m.WParam == (System.Int32)System.Windows.Forms.Keys.X)
 						{
 							handled = HandleCut();
 
@@ -74,11 +74,11 @@ namespace Act.DataTransfer
 					}
 					else if(_shiftDown == true)
 					{
-						if((System.Int32)(System.IntPtr)m.WParam == (System.Int32)System.Windows.Forms.Keys.Insert)
+						if((System.Int32)m.WParam == (System.Int32)System.Windows.Forms.Keys.Insert)
 						{
 							handled = HandlePaste();
 						}
-						else if((System.Int32)(System.IntPtr)m.WParam == (System.Int32)System.Windows.Forms.Keys.Delete)
+						else if((System.Int32)m.WParam == (System.Int32)System.Windows.Forms.Keys.Delete)
 						{
 							handled = HandleCut();
 						}
