@@ -1,4 +1,4 @@
-// One short test a job (J1-J17 of the guide), each through the plug-in as the start loads it.
+// One short test a job, each through the plug-in as the start loads it.
 using System;
 using System.IO;
 using System.Linq;
@@ -18,7 +18,7 @@ public class JobTests
     static CommandBarControls Bar(Host host) { return host.App.Explorer.CommandBarCollection[""].ControlCollection; }
 
     [Fact]
-    public void J1_ProxyStartsThePluginBesideIt()
+    public void ProxyStartsThePluginBesideIt()
     {
         Ui.Run(() =>
         {
@@ -28,7 +28,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_WithoutAKeyThePluginShowsTheUpdateDialogAndRunsAsEvaluation()
+    public void WithoutAKeyThePluginShowsTheUpdateDialogAndRunsAsEvaluation()
     {
         Ui.Run(() =>
         {
@@ -45,7 +45,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_LogonAddsTheMenuWithItsCommandsAndRunsTheSetupScript()
+    public void LogonAddsTheMenuWithItsCommandsAndRunsTheSetupScript()
     {
         Ui.Run(() =>
         {
@@ -75,7 +75,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_LogoffRemovesTheButtonsAndMenuItems()
+    public void LogoffRemovesTheButtonsAndMenuItems()
     {
         Ui.Run(() =>
         {
@@ -93,7 +93,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_CalculatedFieldsWindowStopsAtTheHiddenFieldPropertyQuery()
+    public void CalculatedFieldsWindowStopsAtTheHiddenFieldPropertyQuery()
     {
         Ui.Run(() =>
         {
@@ -117,7 +117,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_FormulaEditorStopsAtTheHiddenPasswordQuery()
+    public void FormulaEditorStopsAtTheHiddenPasswordQuery()
     {
         Ui.Run(() =>
         {
@@ -130,7 +130,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_J8_ExportAndImportAskForTheirFilesAndStopWhenCancelled()
+    public void ExportAndImportAskForTheirFilesAndStopWhenCancelled()
     {
         Ui.Run(() =>
         {
@@ -147,7 +147,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_OptionsKeepTheEnableFlagAndAllowOnlyTheFirstRefreshModeInEvaluation()
+    public void OptionsKeepTheEnableFlagAndAllowOnlyTheFirstRefreshModeInEvaluation()
     {
         Ui.Run(() =>
         {
@@ -179,7 +179,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_RollUpAsksForTheRecordsThenStopsAtTheHiddenFieldPropertyQuery()
+    public void RollUpAsksForTheRecordsThenStopsAtTheHiddenFieldPropertyQuery()
     {
         Ui.Run(() =>
         {
@@ -203,7 +203,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_FieldControlsGetThePluginContextMenuWithImages()
+    public void FieldControlsGetThePluginContextMenuWithImages()
     {
         Ui.Run(() =>
         {
@@ -237,7 +237,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_FormulaControlsTakeTheirStateColoursAndDependentFormulasAreRecomputed()
+    public void FormulaControlsTakeTheirStateColoursAndDependentFormulasAreRecomputed()
     {
         Ui.Run(() =>
         {
@@ -264,7 +264,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_VersionCommandShowsTheAboutDialog()
+    public void VersionCommandShowsTheAboutDialog()
     {
         Ui.Run(() =>
         {
@@ -278,7 +278,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_LicenceKeyPromptRefusesAWrongAndAnEmptyKey()
+    public void LicenceKeyPromptRefusesAWrongAndAnEmptyKey()
     {
         Ui.Run(() =>
         {
@@ -305,7 +305,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_ViewLogShowsTheLogLocation()
+    public void ViewLogShowsTheLogLocation()
     {
         Ui.Run(() =>
         {
@@ -319,7 +319,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_HelperCalls()
+    public void HelperCallsWork()
     {
         Ui.Run(() =>
         {
