@@ -125,8 +125,7 @@ namespace Act.DataTransfer
             if (descriptor != null) return descriptor;
             try
             {
-                MutableEntityFieldDescriptor propertyDescriptor = (MutableEntityFieldDescriptor)GetPropertyValue(control, StringDecoder.DecodeString("", 1363371331));
-                return propertyDescriptor;
+                return (MutableEntityFieldDescriptor)GetPropertyValue(control, StringDecoder.DecodeString("", 1363371331));
             }
             catch (Exception ex)
             {

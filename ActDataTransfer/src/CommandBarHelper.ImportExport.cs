@@ -207,8 +207,7 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey key;
-                key = Registry.CurrentUser.CreateSubKey(keyPath);
+                RegistryKey key = Registry.CurrentUser.CreateSubKey(keyPath);
                 key.SetValue(valueName, value ? 1 : 0);
             }
             catch { }
@@ -218,8 +217,7 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey key;
-                key = Registry.CurrentUser.OpenSubKey(keyPath);
+                RegistryKey key = Registry.CurrentUser.OpenSubKey(keyPath);
                 return (int)key.GetValue(valueName) == 1;
             }
             catch
@@ -230,8 +228,7 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey key;
-                key = Registry.CurrentUser.CreateSubKey(keyPath);
+                RegistryKey key = Registry.CurrentUser.CreateSubKey(keyPath);
                 key.SetValue(Application.ActFramework.CurrentDatabase, value ? 1 : 0);
             }
             catch { }
@@ -241,8 +238,7 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey key;
-                key = Registry.CurrentUser.OpenSubKey(keyPath);
+                RegistryKey key = Registry.CurrentUser.OpenSubKey(keyPath);
                 return (int)key.GetValue(Application.ActFramework.CurrentDatabase) == 1;
             }
             catch
@@ -253,8 +249,7 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey key;
-                key = Registry.CurrentUser.CreateSubKey(keyPath);
+                RegistryKey key = Registry.CurrentUser.CreateSubKey(keyPath);
                 key.SetValue(valueName, value);
             }
             catch { }
@@ -264,8 +259,7 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey key;
-                key = Registry.CurrentUser.OpenSubKey(keyPath);
+                RegistryKey key = Registry.CurrentUser.OpenSubKey(keyPath);
                 return (int)key.GetValue(valueName);
             }
             catch
@@ -276,8 +270,7 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey key;
-                key = Registry.CurrentUser.CreateSubKey(keyPath);
+                RegistryKey key = Registry.CurrentUser.CreateSubKey(keyPath);
                 key.SetValue(valueName, value);
             }
             catch { }
@@ -287,8 +280,7 @@ namespace Act.DataTransfer
         {
             try
             {
-                RegistryKey key;
-                key = Registry.CurrentUser.OpenSubKey(keyPath);
+                RegistryKey key = Registry.CurrentUser.OpenSubKey(keyPath);
                 object value = key.GetValue(valueName);
                 if (value != null) return value;
                 throw new Exception();

@@ -195,8 +195,7 @@ namespace Act.DataTransfer {
                 if (entity == null)
                     candidateIds = JoinGuids(GetAllRecords(recordType).Keys);
                 else {
-                    System.Guid[] ids = new System.Guid[] { entity.ID };
-                    candidateIds = JoinGuids(ids);
+                    candidateIds = JoinGuids(new System.Guid[] { entity.ID });
                 }
             }
             else {

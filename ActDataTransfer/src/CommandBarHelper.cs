@@ -103,15 +103,13 @@ namespace Act.DataTransfer
 			{
 				if (tableName != string.Intern(StringDecoder.DecodeString("", 1402987436)))
 				{
-					string joinedQuery = query + string.Intern(StringDecoder.DecodeString("", 1990689230)) + tableName + string.Intern(StringDecoder.DecodeString("", 1776726634)) + tableName + string.Intern(StringDecoder.DecodeString("", 73746849));
-					query = joinedQuery;
+					query = query + string.Intern(StringDecoder.DecodeString("", 1990689230)) + tableName + string.Intern(StringDecoder.DecodeString("", 1776726634)) + tableName + string.Intern(StringDecoder.DecodeString("", 73746849));
 					tableName = string.Intern(StringDecoder.DecodeString("", 1402987436));
 				}
 				else
 				{
 					query = query + string.Intern(StringDecoder.DecodeString("", 1771808391)) + recordId.ToString() + string.Intern(StringDecoder.DecodeString("", 1644434847));
-					object result = CommandBarHelper.ExecuteScalar(query);
-					return result;
+					return CommandBarHelper.ExecuteScalar(query);
 				}
 			}
 		}
@@ -376,8 +374,7 @@ namespace Act.DataTransfer
 		{
 			MutableEntityFieldDescriptor descriptor = GetFieldDescriptor(fieldName, GetRecordType(entity));
 			string fullName = descriptor.TableName + string.Intern(StringDecoder.DecodeString("", 572704748)) + descriptor.ColumnName;
-			object value = entity.Fields[fullName, true];
-			return value;
+			return entity.Fields[fullName, true];
 		}
 
 		#endregion ThisContact Data Access and Update Methods

@@ -44,7 +44,7 @@ namespace Act.DataTransfer
 		void InitGrid()
 		{
       _grid.Grid.Styles.Normal.Border.Direction = C1.Win.C1FlexGrid.BorderDirEnum.Both;
-      _grid.PopulateWithFormatter( (object[])CommandBarHelper.GetFieldDescriptors( RecordType ), null, new ObjectTransform( GetValue ) );
+      _grid.PopulateWithFormatter( CommandBarHelper.GetFieldDescriptors( RecordType ), null, new ObjectTransform( GetValue ) );
 			_grid.Grid.Cols[0].Width = _grid.Grid.Size.Width / 3;
 			_grid.Grid.Cols[0].Caption = "Name";
 			_grid.Grid.Cols[1].Caption = "Notes";

@@ -38,7 +38,7 @@ namespace Act.DataTransfer
 			_textBox.DragDrop += drop_DragDrop;
 				
 			#region load validator database functions & substitution "keywords"
-			_functionComboBox.Items.AddRange((object[])CommandBarHelper.Words);
+			_functionComboBox.Items.AddRange(CommandBarHelper.Words);
 
 			// pass the operator keywords and the functions into the formula textbox
 			ArrayList keywords = new ArrayList(), functions = new ArrayList();
@@ -51,7 +51,7 @@ namespace Act.DataTransfer
 			_selectedRecordType = recordType;
 			_calculatedFieldGrid.Grid.Cols[0].Caption = _selectedRecordType + " Field";
 			_calculatedFieldGrid.Grid.Cols[1].Caption = "Type";
-			_calculatedFieldGrid.PopulateWithFormatter((object[])CommandBarHelper.GetFieldDescriptors(_selectedRecordType), null, new ObjectTransform(GetFieldType));
+			_calculatedFieldGrid.PopulateWithFormatter(CommandBarHelper.GetFieldDescriptors(_selectedRecordType), null, new ObjectTransform(GetFieldType));
 			_calculatedFieldGrid.Grid.DoubleClick += grid_DoubleClick;
 			_calculatedFieldGrid.Grid.KeyUp += grid_KeyUp;
 			_functionComboBox.SelectedIndex = 0;
