@@ -13,7 +13,7 @@ namespace Act.DataTransfer
 {
 	public class FieldEditorForm : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.GroupBox pnlRecordType;
+		private System.Windows.Forms.GroupBox recordTypeGroupBox;
 		private System.Windows.Forms.RadioButton _contacts;
 		private System.Windows.Forms.RadioButton _companies;
 		private System.Windows.Forms.RadioButton _groups;
@@ -131,7 +131,7 @@ namespace Act.DataTransfer
 		private void InitializeComponent()
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FieldEditorForm));
-			this.pnlRecordType = new System.Windows.Forms.GroupBox();
+			this.recordTypeGroupBox = new System.Windows.Forms.GroupBox();
 			this._groups = new System.Windows.Forms.RadioButton();
 			this._companies = new System.Windows.Forms.RadioButton();
 			this._contacts = new System.Windows.Forms.RadioButton();
@@ -146,20 +146,20 @@ namespace Act.DataTransfer
 			this.btnExport = new System.Windows.Forms.Button();
 			this.btnEditor = new System.Windows.Forms.Button();
 			this.btnDetails = new System.Windows.Forms.Button();
-			this.pnlRecordType.SuspendLayout();
+			this.recordTypeGroupBox.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// pnlRecordType
+			// recordTypeGroupBox
 			// 
-			this.pnlRecordType.Controls.Add(this._groups);
-			this.pnlRecordType.Controls.Add(this._companies);
-			this.pnlRecordType.Controls.Add(this._contacts);
-			this.pnlRecordType.Location = new System.Drawing.Point(8, 8);
-			this.pnlRecordType.Name = "pnlRecordType";
-			this.pnlRecordType.Size = new System.Drawing.Size(280, 48);
-			this.pnlRecordType.TabIndex = 7;
-			this.pnlRecordType.TabStop = false;
-			this.pnlRecordType.Text = "Record Type";
+			this.recordTypeGroupBox.Controls.Add(this._groups);
+			this.recordTypeGroupBox.Controls.Add(this._companies);
+			this.recordTypeGroupBox.Controls.Add(this._contacts);
+			this.recordTypeGroupBox.Location = new System.Drawing.Point(8, 8);
+			this.recordTypeGroupBox.Name = "recordTypeGroupBox";
+			this.recordTypeGroupBox.Size = new System.Drawing.Size(280, 48);
+			this.recordTypeGroupBox.TabIndex = 7;
+			this.recordTypeGroupBox.TabStop = false;
+			this.recordTypeGroupBox.Text = "Record Type";
 			// 
 			// _groups
 			// 
@@ -168,7 +168,7 @@ namespace Act.DataTransfer
 			this._groups.Size = new System.Drawing.Size(64, 24);
 			this._groups.TabIndex = 2;
 			this._groups.Text = "Groups";
-			this._groups.CheckedChanged += new System.EventHandler(this.wholeFormRefresh);
+			this._groups.CheckedChanged += new System.EventHandler(this.OnRecordTypeChanged);
 			// 
 			// _companies
 			// 
@@ -177,7 +177,7 @@ namespace Act.DataTransfer
 			this._companies.Size = new System.Drawing.Size(88, 24);
 			this._companies.TabIndex = 1;
 			this._companies.Text = "Companies";
-			this._companies.CheckedChanged += new System.EventHandler(this.wholeFormRefresh);
+			this._companies.CheckedChanged += new System.EventHandler(this.OnRecordTypeChanged);
 			// 
 			// _contacts
 			// 
@@ -186,7 +186,7 @@ namespace Act.DataTransfer
 			this._contacts.Size = new System.Drawing.Size(80, 24);
 			this._contacts.TabIndex = 0;
 			this._contacts.Text = "Contacts";
-			this._contacts.CheckedChanged += new System.EventHandler(this.wholeFormRefresh);
+			this._contacts.CheckedChanged += new System.EventHandler(this.OnRecordTypeChanged);
 			// 
 			// _grid
 			// 
@@ -314,14 +314,14 @@ namespace Act.DataTransfer
 			this.Controls.Add(this.btnExpression);
 			this.Controls.Add(this.btnEditField);
 			this.Controls.Add(this._grid);
-			this.Controls.Add(this.pnlRecordType);
+			this.Controls.Add(this.recordTypeGroupBox);
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.MinimizeBox = false;
 			this.MinimumSize = new System.Drawing.Size(776, 300);
 			this.Name = "CalcFieldAdmin";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Calculated Fields";
-			this.pnlRecordType.ResumeLayout(false);
+			this.recordTypeGroupBox.ResumeLayout(false);
 			this.ResumeLayout(false);
 
 		}
@@ -358,7 +358,7 @@ namespace Act.DataTransfer
 			}
 		}
 
-		private void wholeFormRefresh(object sender, System.EventArgs e)
+		private void OnRecordTypeChanged(object sender, System.EventArgs e)
 		{
 		  InitGrid();
     }

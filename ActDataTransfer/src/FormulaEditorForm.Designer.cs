@@ -31,17 +31,17 @@ namespace Act.DataTransfer
 
         private GridSearchControl _calculatedFieldGrid;
 		private Button _seeFieldButton;
-		private GroupBox groupBox1;
+		private GroupBox operatorsGroupBox;
 		private Button _addButton;
 		private Button _multiplyButton;
-		private GroupBox groupBox2;
+		private GroupBox functionsGroupBox;
 		private Button _addOperatorButton;
 		private ComboBox _operatorComboBox;
 		private Button _addFunctionButton;
 		private ComboBox _functionComboBox;
 		private Label _lookupFieldNameLabel;
 		private Label _fieldTypeLabel;
-		private GroupBox groupBox4;
+		private GroupBox formulaGroupBox;
 		private FormulaTextBox _textBox;
 		private CheckBox _createIndexDBFieldCheckBox;
 		private Button _subtractButton;
@@ -67,20 +67,20 @@ namespace Act.DataTransfer
 			_saveButton = new System.Windows.Forms.Button();
 			this._calculatedFieldGrid = new GridSearchControl();
 			_seeFieldButton = new System.Windows.Forms.Button();
-			groupBox1 = new System.Windows.Forms.GroupBox();
+			operatorsGroupBox = new System.Windows.Forms.GroupBox();
 			this._equalToButton = new System.Windows.Forms.Button();
 			_divideButton = new System.Windows.Forms.Button();
 			_subtractButton = new System.Windows.Forms.Button();
 			this._multiplyButton = new System.Windows.Forms.Button();
 			this._addButton = new System.Windows.Forms.Button();
-			groupBox2 = new System.Windows.Forms.GroupBox();
+			functionsGroupBox = new System.Windows.Forms.GroupBox();
 			this._addOperatorButton = new System.Windows.Forms.Button();
 			this._operatorComboBox = new System.Windows.Forms.ComboBox();
 			this._addFunctionButton = new System.Windows.Forms.Button();
 			this._functionComboBox = new System.Windows.Forms.ComboBox();
 			_lookupFieldNameLabel = new System.Windows.Forms.Label();
 			_fieldTypeLabel = new System.Windows.Forms.Label();
-			groupBox4 = new System.Windows.Forms.GroupBox();
+			formulaGroupBox = new System.Windows.Forms.GroupBox();
 			_eyeOpenButton = new System.Windows.Forms.Button();
 			_passwordTextBox = new System.Windows.Forms.TextBox();
 			this._lockFieldCheckBox = new System.Windows.Forms.CheckBox();
@@ -92,9 +92,9 @@ namespace Act.DataTransfer
 			_manualButton = new System.Windows.Forms.Button();
 			_aboutButton = new System.Windows.Forms.Button();
 			this._buildFunctionButton = new System.Windows.Forms.Button();
-			groupBox1.SuspendLayout();
-			groupBox2.SuspendLayout();
-			groupBox4.SuspendLayout();
+			operatorsGroupBox.SuspendLayout();
+			functionsGroupBox.SuspendLayout();
+			formulaGroupBox.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// _insertFieldButton
@@ -156,21 +156,21 @@ namespace Act.DataTransfer
 			this._seeFieldButton.Text = "See Field";
 			this._seeFieldButton.Click += new System.EventHandler(this._seeFieldButton_Click);
 			// 
-			// groupBox1
+			// operatorsGroupBox
 			// 
-			this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+			this.operatorsGroupBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-			this.groupBox1.Controls.Add(this._equalToButton);
-			this.groupBox1.Controls.Add(_divideButton);
-			this.groupBox1.Controls.Add(_subtractButton);
-			this.groupBox1.Controls.Add(this._multiplyButton);
-			this.groupBox1.Controls.Add(this._addButton);
-			this.groupBox1.Location = new System.Drawing.Point(296, 40);
-			this.groupBox1.Name = "groupBox1";
-			this.groupBox1.Size = new System.Drawing.Size(632, 80);
-			this.groupBox1.TabIndex = 11;
-			this.groupBox1.TabStop = false;
-			this.groupBox1.Text = "Operators";
+			this.operatorsGroupBox.Controls.Add(this._equalToButton);
+			this.operatorsGroupBox.Controls.Add(_divideButton);
+			this.operatorsGroupBox.Controls.Add(_subtractButton);
+			this.operatorsGroupBox.Controls.Add(this._multiplyButton);
+			this.operatorsGroupBox.Controls.Add(this._addButton);
+			this.operatorsGroupBox.Location = new System.Drawing.Point(296, 40);
+			this.operatorsGroupBox.Name = "operatorsGroupBox";
+			this.operatorsGroupBox.Size = new System.Drawing.Size(632, 80);
+			this.operatorsGroupBox.TabIndex = 11;
+			this.operatorsGroupBox.TabStop = false;
+			this.operatorsGroupBox.Text = "Operators";
 			// 
 			// _equalToButton
 			// 
@@ -226,20 +226,20 @@ namespace Act.DataTransfer
 			this._addButton.Text = "Adds To (+)";
 			this._addButton.Click += new System.EventHandler(this._addButton_Click);
 			// 
-			// groupBox2
+			// functionsGroupBox
 			// 
-			this.groupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+			this.functionsGroupBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-			this.groupBox2.Controls.Add(this._addOperatorButton);
-			this.groupBox2.Controls.Add(this._operatorComboBox);
-			this.groupBox2.Controls.Add(this._addFunctionButton);
-			this.groupBox2.Controls.Add(this._functionComboBox);
-			this.groupBox2.Location = new System.Drawing.Point(296, 128);
-			this.groupBox2.Name = "groupBox2";
-			this.groupBox2.Size = new System.Drawing.Size(632, 48);
-			this.groupBox2.TabIndex = 12;
-			this.groupBox2.TabStop = false;
-			this.groupBox2.Text = "Functions";
+			this.functionsGroupBox.Controls.Add(this._addOperatorButton);
+			this.functionsGroupBox.Controls.Add(this._operatorComboBox);
+			this.functionsGroupBox.Controls.Add(this._addFunctionButton);
+			this.functionsGroupBox.Controls.Add(this._functionComboBox);
+			this.functionsGroupBox.Location = new System.Drawing.Point(296, 128);
+			this.functionsGroupBox.Name = "functionsGroupBox";
+			this.functionsGroupBox.Size = new System.Drawing.Size(632, 48);
+			this.functionsGroupBox.TabIndex = 12;
+			this.functionsGroupBox.TabStop = false;
+			this.functionsGroupBox.Text = "Functions";
 			// 
 			// _addOperatorButton
 			// 
@@ -394,24 +394,24 @@ namespace Act.DataTransfer
 			this._fieldTypeLabel.Text = "What";
 			this._fieldTypeLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
-			// groupBox4
+			// formulaGroupBox
 			// 
-			this.groupBox4.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+			this.formulaGroupBox.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-			this.groupBox4.Controls.Add(_eyeOpenButton);
-			this.groupBox4.Controls.Add(this._passwordTextBox);
-			this.groupBox4.Controls.Add(this._lockFieldCheckBox);
-			this.groupBox4.Controls.Add(this._orphanFieldCheckBox);
-			this.groupBox4.Controls.Add(this._createIndexMutableEntityFieldCheckBox);
-			this.groupBox4.Controls.Add(this._createIndexDBFieldCheckBox);
-			this.groupBox4.Controls.Add(this._textBox);
-			this.groupBox4.Location = new System.Drawing.Point(296, 176);
-			this.groupBox4.Name = "groupBox4";
-			this.groupBox4.Size = new System.Drawing.Size(632, 279);
-			this.groupBox4.TabIndex = 0;
-			this.groupBox4.TabStop = false;
-			this.groupBox4.Text = "Enter The Calculated Field Below";
+			this.formulaGroupBox.Controls.Add(_eyeOpenButton);
+			this.formulaGroupBox.Controls.Add(this._passwordTextBox);
+			this.formulaGroupBox.Controls.Add(this._lockFieldCheckBox);
+			this.formulaGroupBox.Controls.Add(this._orphanFieldCheckBox);
+			this.formulaGroupBox.Controls.Add(this._createIndexMutableEntityFieldCheckBox);
+			this.formulaGroupBox.Controls.Add(this._createIndexDBFieldCheckBox);
+			this.formulaGroupBox.Controls.Add(this._textBox);
+			this.formulaGroupBox.Location = new System.Drawing.Point(296, 176);
+			this.formulaGroupBox.Name = "formulaGroupBox";
+			this.formulaGroupBox.Size = new System.Drawing.Size(632, 279);
+			this.formulaGroupBox.TabIndex = 0;
+			this.formulaGroupBox.TabStop = false;
+			this.formulaGroupBox.Text = "Enter The Calculated Field Below";
 			// 
 			// _eyeOpenButton
 			// 
@@ -543,10 +543,10 @@ namespace Act.DataTransfer
 			this.Controls.Add(_aboutButton);
 			this.Controls.Add(_manualButton);
 			this.Controls.Add(_helpButton);
-			this.Controls.Add(this.groupBox4);
+			this.Controls.Add(this.formulaGroupBox);
 			this.Controls.Add(_fieldTypeLabel);
-			this.Controls.Add(this.groupBox2);
-			this.Controls.Add(this.groupBox1);
+			this.Controls.Add(this.functionsGroupBox);
+			this.Controls.Add(this.operatorsGroupBox);
 			this.Controls.Add(_seeFieldButton);
 			this.Controls.Add(this._calculatedFieldGrid);
 			this.Controls.Add(_saveButton);
@@ -560,9 +560,9 @@ namespace Act.DataTransfer
             this.Name = "FormulaEditorForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = CommandBarHelper.ApplicationTitle + " - " + CommandBarHelper.ApplicationVersion + " - Calculated Field";
-			this.groupBox1.ResumeLayout(false);
-			this.groupBox2.ResumeLayout(false);
-			this.groupBox4.ResumeLayout(false);
+			this.operatorsGroupBox.ResumeLayout(false);
+			this.functionsGroupBox.ResumeLayout(false);
+			this.formulaGroupBox.ResumeLayout(false);
 			this.ResumeLayout(false);
 
 		}

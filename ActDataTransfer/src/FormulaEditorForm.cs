@@ -63,7 +63,7 @@ namespace Act.DataTransfer
 			{
 				_lookupFieldNameLabel.Text += " " + _fieldDescriptor.DisplayName;
 				_fieldTypeLabel.Text = _fieldTypeLabel.Text + " " + GetFieldType(_fieldDescriptor);
-				groupBox4.Text += $" for '{_fieldDescriptor.DisplayName}'";
+				formulaGroupBox.Text += $" for '{_fieldDescriptor.DisplayName}'";
 
 				string type = $"{recordType.ToString().ToLower().Trim()}s";
 				if (type.EndsWith("orys")) type = type.Replace("orys", "ories");

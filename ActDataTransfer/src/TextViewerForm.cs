@@ -17,8 +17,8 @@ namespace Act.DataTransfer {public class TextViewerForm : System.Windows.Forms.F
 			//
 			titleLabel.Font = new System.Drawing.Font (("Microsoft Sans Serif"), 7.8f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));titleLabel.Location = new System.Drawing.Point (0, 8);titleLabel.Name = ("titleLabel");titleLabel.Size = new System.Drawing.Size (568, 16);titleLabel.TabIndex = 2;titleLabel.Text = ("");
 			//
-			// TextReportForm
+			// TextViewerForm
 			//
-			AcceptButton = okButton;AutoScaleBaseSize = new System.Drawing.Size (6, 15);ClientSize = new System.Drawing.Size (568, 404);Controls.Add (titleLabel);Controls.Add (okButton);Controls.Add (ContentTextBox);Icon = ((System.Drawing.Icon)(resources.GetObject (("$this.Icon"))));MinimizeBox = false;MinimumSize = new System.Drawing.Size (400, 300);Name = ("TextReportForm");StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;ResumeLayout (false);}}
+			AcceptButton = okButton;AutoScaleBaseSize = new System.Drawing.Size (6, 15);ClientSize = new System.Drawing.Size (568, 404);Controls.Add (titleLabel);Controls.Add (okButton);Controls.Add (ContentTextBox);Icon = ((System.Drawing.Icon)(resources.GetObject (("$this.Icon"))));MinimizeBox = false;MinimumSize = new System.Drawing.Size (400, 300);Name = ("TextViewerForm");StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;ResumeLayout (false);}}
 		public class FieldLookupException : System.Exception {public FieldLookupException () : base(){}}public class PromptOption{public string Text;public bool IsEnabled = true;
 		public PromptOption(string text,bool isEnabled){Text = text;IsEnabled = isEnabled;}}}
