@@ -132,13 +132,13 @@ namespace ABV
                 {
                     CommandBarHelper.ExecuteCommand(tempTableName, string.Intern(@"CalculatedFields"));
                 }
-                catch { }
+                catch { };
 
                 try
                 {
                     CommandBarHelper.ExecuteCommand(combinedUpdate, string.Intern(@"CalculatedFields"));
                 }
-                catch { }
+                catch { };
                 Thread.Sleep(30000);
             }//end while
         }//end sub
